@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class RotateObject : MonoBehaviour
+{
+    public float RoteationSpeed;
+    public bool mb_ZAxis;
+
+    // Use this for initialization
+    void Start()
+    {
+
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        // RoteationSpeed is in degrees per second. Scaling by deltaTime keeps the spin independent
+        // of frame rate.
+        transform.Rotate(transform.up * RoteationSpeed * Time.deltaTime);
+    }
+}
