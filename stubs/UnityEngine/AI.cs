@@ -1,0 +1,56 @@
+// Stand-in for the Unity engine's navigation, plain: the whole ground is walkable and an agent walks straight to its destination.
+namespace UnityEngine.AI
+{
+    public class NavMeshAgent : Behaviour
+    {
+        public float speed = 3.5f;
+        public float stoppingDistance;
+        public bool isStopped;
+        Vector3 m_Destination;
+        bool m_HasPath;
+
+        public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
+        public bool hasPath { get { return m_HasPath; } }
+        public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; } }
+
+        public bool SetDestination(Vector3 target)
+        {
+            m_Destination = target;
+            m_HasPath = true;
+            return true;
+        }
+        public void ResetPath() { m_HasPath = false; }
+        public bool Warp(Vector3 position) { transform.position = position; m_HasPath = false; return true; }
+
+        /// <summary>Moves straight toward the destination at speed, facing the way it walks.</summary>
+        protected internal override void EngineUpdate()
+        {
+            if (!m_HasPath || isStopped) return;
+            Vector3 pos = transform.position, to = m_Destination - pos;
+            float step = speed * Time.deltaTime;
+            if (step <= 0f || to.sqrMagnitude == 0f) return;
+            transform.position = Vector3.MoveTowards(pos, m_Destination, step);
+            Vector3 flat = new Vector3(to.x, 0f, to.z);
+            if (flat.sqrMagnitude > 1e-6f) transform.rotation = Quaternion.LookRotation(flat);
+        }
+    }
+
+    public struct NavMeshHit
+    {
+        public Vector3 position, normal;
+        public float distance;
+        public bool hit;
+    }
+
+    public static class NavMesh
+    {
+        public const int AllAreas = -1;
+
+        /// <summary>The whole ground is walkable: the hit is the point itself.</summary>
+        public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
+        {
+            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, hit = true };
+            return true;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+// Stand-in for the Unity engine's scene manager: a load is done at the end of the frame through the host's scene builders.
+using System.Collections.Generic;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode { Single, Additive }
+
+    public struct Scene
+    {
+        public string name { get; internal set; }
+        public bool isLoaded { get { return name == EngineHost.SceneName; } }
+        public GameObject[] GetRootGameObjects() { return EngineHost.s_Roots.FindAll(g => !g.m_Asset && !g.m_Persistent).ToArray(); }
+    }
+
+    public static class SceneManager
+    {
+        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { EngineHost.RequestScene(sceneName); }
+        public static Scene GetActiveScene() { return new Scene { name = EngineHost.SceneName }; }
+    }
+}
