@@ -128,18 +128,10 @@ public static class Host
         return c;
     }
 
-    /// <summary>An active object by name or by a path of names ("Dino_1/Head"), matched upward from the object.</summary>
+    /// <summary>An active object by name or by a path of names ("Dino_1/Head").</summary>
     static GameObject FindObj(string path)
     {
-        string[] names = path.Split('/');
-        foreach (Transform t in Object.FindObjectsOfType<Transform>())
-        {
-            Transform x = t;
-            int i = names.Length - 1;
-            while (i >= 0 && x != null && x.name == names[i]) { x = x.parent; i--; }
-            if (i < 0) return t.gameObject;
-        }
-        throw new HostError("no active object " + path);
+        return GameObject.Find(path) ?? throw new HostError("no active object " + path);
     }
 
     static IEnumerable<MemberInfo> Members(Type type, string name)
