@@ -4,13 +4,11 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public float stoppingDistance;
         public bool isStopped;
         Vector3 m_Destination;
         bool m_HasPath;
 
         public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
-        public bool hasPath { get { return m_HasPath; } }
         public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; } }
 
         public bool SetDestination(Vector3 target)
@@ -19,8 +17,6 @@ namespace UnityEngine.AI
             m_HasPath = true;
             return true;
         }
-        public void ResetPath() { m_HasPath = false; }
-        public bool Warp(Vector3 position) { transform.position = position; m_HasPath = false; return true; }
 
         /// <summary>Moves straight toward the destination at speed, facing the way it walks.</summary>
         protected internal override void EngineUpdate()

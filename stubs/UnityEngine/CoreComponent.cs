@@ -60,13 +60,10 @@ namespace UnityEngine
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Stopped = true; }
         public void StopCoroutine(IEnumerator routine) { EngineHost.StopRoutines(this, r => r.m_Stack.Count > 0 && r.m_Stack.ToArray()[r.m_Stack.Count - 1] == routine); }
         public void StopCoroutine(string methodName) { EngineHost.StopRoutines(this, r => r.m_Method == methodName); }
-        public void StopAllCoroutines() { EngineHost.StopRoutines(this, r => true); }
 
         public void Invoke(string methodName, float time) { EngineHost.s_Invokes.Add(new EngineHost.PendingInvoke { m_Owner = this, m_Method = methodName, m_Due = Time.timeAsDouble + time, m_Repeat = -1 }); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineHost.s_Invokes.Add(new EngineHost.PendingInvoke { m_Owner = this, m_Method = methodName, m_Due = Time.timeAsDouble + time, m_Repeat = repeatRate }); }
         public void CancelInvoke() { EngineHost.s_Invokes.RemoveAll(i => i.m_Owner == this); }
         public void CancelInvoke(string methodName) { EngineHost.s_Invokes.RemoveAll(i => i.m_Owner == this && i.m_Method == methodName); }
-        public bool IsInvoking(string methodName) { return EngineHost.s_Invokes.Exists(i => i.m_Owner == this && i.m_Method == methodName); }
 
         public static void print(object message) { Debug.Log(message); }
     }
@@ -115,11 +112,9 @@ namespace UnityEngine
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Mathf.Max(0f, value); } }
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; internal set; }
-        public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time { get { return (float)s_Time; } }
         public static double timeAsDouble { get { return s_Time; } }
         public static float unscaledTime { get { return (float)s_Unscaled; } }
-        public static int frameCount { get { return EngineHost.Frame; } }
     }
 
     public static class Resources

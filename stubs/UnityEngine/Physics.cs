@@ -33,7 +33,6 @@ namespace UnityEngine
         public float distance;
         public Collider collider;
         public Transform transform { get { return collider == null ? null : collider.transform; } }
-        public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
     }
 
     public abstract class Collider : Component
@@ -105,7 +104,6 @@ namespace UnityEngine
     {
         public bool useGravity = true;
         public bool isKinematic;
-        public float mass = 1f;
         public Vector3 velocity;
 
         protected internal override void EngineUpdate()

@@ -8,8 +8,6 @@ namespace UnityEngine.SceneManagement
     public struct Scene
     {
         public string name { get; internal set; }
-        public bool isLoaded { get { return name == EngineHost.SceneName; } }
-        public GameObject[] GetRootGameObjects() { return EngineHost.s_Roots.FindAll(g => !g.m_Asset && !g.m_Persistent).ToArray(); }
     }
 
     public static class SceneManager
