@@ -9,14 +9,9 @@ public class AdManager : MonoBehaviour
     public enum PageType { Menu, LvlSelection, Upgrade, InGame, LC, LF }
     public enum RewardType { Coins, DoubleCoins }
 
-    // The first one lives across scenes; one built again with a reloaded menu removes itself.
+    // Lives across scenes; the host builds it once.
     void Awake()
     {
-        if (instance && instance != this)
-        {
-            Destroy(gameObject);
-            return;
-        }
         instance = this;
         DontDestroyOnLoad(gameObject);
     }

@@ -32,14 +32,11 @@ public class MapCanvasController : MonoBehaviour
     }
 }
 
-// Simple Waypoint System's path mover (hoMove): no path here; Stop() only records that the walk was stopped.
+// Simple Waypoint System's path mover (hoMove): no path here, so Stop() has nothing to stop.
 public class hoMove : MonoBehaviour
 {
-    public bool isMoving = true;
-
     public void Stop()
     {
-        isMoving = false;
     }
 }
 

@@ -5,8 +5,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-    // Only linear, spring and easeOutBounce are passed by the game; the quad curves are kept for completeness.
-    public enum EaseType { linear, spring, easeOutBounce, easeInQuad, easeOutQuad, easeInOutQuad }
+    public enum EaseType { linear, spring, easeOutBounce }
 
     enum Kind { Value, Scale, Move, Punch }
 
@@ -180,9 +179,6 @@ public class iTween : MonoBehaviour
                 if (p < 2.5f / 2.75f) { p -= 2.25f / 2.75f; return 7.5625f * p * p + 0.9375f; }
                 p -= 2.625f / 2.75f;
                 return 7.5625f * p * p + 0.984375f;
-            case EaseType.easeInQuad: return p * p;
-            case EaseType.easeOutQuad: return p * (2f - p);
-            case EaseType.easeInOutQuad: return p < 0.5f ? 2f * p * p : 1f - 2f * (1f - p) * (1f - p);
             default: return p;
         }
     }
