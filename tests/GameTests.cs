@@ -9,15 +9,6 @@ using Object = UnityEngine.Object;
 public class GameTests
 {
     // ---- helpers shared with ShootingTests ----
-    internal static string Ok(string o)
-    {
-        string bad = o.Split('\n').FirstOrDefault(l => l.StartsWith("! ") || l.Contains("Exception"));
-        Assert.True(bad == null, bad);
-        return o;
-    }
-
-    internal static string Run(params string[] lines) { return Ok(Play.Run(lines)); }
-
     /// <summary>From the main menu: level lv picked and loaded on its objective page.</summary>
     internal static string Pick(int lv, params string[] beforePlay)
     {
@@ -26,20 +17,20 @@ public class GameTests
         c.AddRange(new[] { "call LevelSelectionHandler Select_Level " + lv, "wait 1" });
         c.AddRange(beforePlay);
         c.AddRange(new[] { "call UpgradeManager OnBtnClick Btn_Play", "wait 0.3" });
-        return Run(c.ToArray());
+        return Play.Ok(c.ToArray());
     }
 
     internal static string Load(int lv, params string[] beforePlay) { Play.Start(); return Pick(lv, beforePlay); }
 
     internal static string Enter(int lv, params string[] beforePlay)
     {
-        return Load(lv, beforePlay) + Run("call InGameUIHandler OnBtnClick Btn_Begin", "wait 1");
+        return Load(lv, beforePlay) + Play.Ok("call InGameUIHandler OnBtnClick Btn_Begin", "wait 1");
     }
 
     internal static string Shoot(string target, bool assault = false)
     {
-        return assault ? Run("aim " + target, "call GameManager CheckFire true", "wait 0.2", "call GameManager CheckFire false")
-            : Run("aim " + target, "call GameManager CheckFire true");
+        return assault ? Play.Ok("aim " + target, "call GameManager CheckFire true", "wait 0.2", "call GameManager CheckFire false")
+            : Play.Ok("aim " + target, "call GameManager CheckFire true");
     }
 
     internal static DinoBehaviourHandler Dino(int n)
@@ -65,7 +56,7 @@ public class GameTests
         Assert.True(UI.mg_Objective.gameObject.activeSelf);
         Assert.StartsWith(UI.Text_Objective.text, goal);
         Assert.True(UI.Text_Objective.text.Length < goal.Length);
-        Run("wait 2");
+        Play.Ok("wait 2");
         Assert.Equal(goal, UI.Text_Objective.text);
     }
 
@@ -97,7 +88,7 @@ public class GameTests
     {
         Load(1);
         Assert.Null(GM.mg_PlayerIns);
-        Run(Btn("Btn_Begin"), "wait 1");
+        Play.Ok(Btn("Btn_Begin"), "wait 1");
         Assert.Equal(GameManager.e_GameState.GamePlay, State);
         Assert.Equal("SniperPlayer_1(Clone)", GM.mg_PlayerIns.name);
         Assert.Equal(GM.mt_LevelPos[0].position, GM.mg_PlayerIns.transform.position);
@@ -117,7 +108,7 @@ public class GameTests
     {
         Enter(1);
         Vector3 start = Dino(1).transform.position;
-        Run("wait 0.5");
+        Play.Ok("wait 0.5");
         Assert.NotEqual(start, Dino(1).transform.position);
         Assert.Equal(DinoBehaviourHandler.e_DinoState.Walk, Dino(1).m_DinoState);
         Assert.False(Dino(2).mb_CanMove);
@@ -125,7 +116,7 @@ public class GameTests
         Shoot("Dino_3/Mesh");
         Assert.True(LevelInfo._instance.mb_DinosAlert);
         Assert.True(Dino(2).mb_CanMove);
-        Run("wait 0.7");
+        Play.Ok("wait 0.7");
         Assert.All(new[] { 1, 2, 3 }, n => Assert.Equal(DinoBehaviourHandler.e_DinoState.Run, Dino(n).m_DinoState));
         Assert.Equal(6f, Dino(2).m_Agent.speed);
     }
@@ -134,7 +125,7 @@ public class GameTests
     public void Dinos_AttackThePlayer()
     {
         Enter(3);
-        Run("wait 0.2", Btn("Btn_MContinue"), "wait 9");
+        Play.Ok("wait 0.2", Btn("Btn_MContinue"), "wait 9");
         var d = Dino(1);
         Assert.Equal(DinoBehaviourHandler.e_DinoState.Attack, d.m_DinoState);
         Assert.True(Vector3.Distance(d.transform.position, playercontroller._instance.transform.position) <= 13f);
@@ -148,7 +139,7 @@ public class GameTests
     {
         Enter(7);
         Assert.False(UI.mg_Tuto[0].activeSelf);
-        string o = Run("wait 8");
+        string o = Play.Ok("wait 8");
         Assert.Contains("---- LF Due to Dino RanAway", o);
         Assert.Equal(GameManager.e_GameState.LF, State);
         Assert.True(UI.mg_LF.gameObject.activeSelf);
@@ -163,11 +154,11 @@ public class GameTests
     {
         Enter(11);
         var bar = Object.FindObjectOfType<HealthChecker>().im_HealthBar;
-        Run("wait 20");
+        Play.Ok("wait 20");
         Assert.Equal(DinoBehaviourHandler.e_DinoState.Attack, Dino(1).m_DinoState);
         Assert.InRange(bar.fillAmount, 0.3f, 0.99f);
         Assert.Equal(GameManager.e_GameState.GamePlay, State);
-        Run("wait 42");
+        Play.Ok("wait 42");
         Assert.True(bar.fillAmount <= 0.05f);
         Assert.Equal(GameManager.e_GameState.LF, State);
         Assert.True(UI.mg_LF.gameObject.activeSelf);
@@ -180,26 +171,26 @@ public class GameTests
         Enter(1);
         foreach (int n in new[] { 1, 2, 3 }) Shoot("Dino_" + n + "/Head");
         Assert.Equal(GameManager.e_GameState.LC, State);
-        Run("wait 4.3");
+        Play.Ok("wait 4.3");
         Assert.True(UI.mg_LC.gameObject.activeSelf);
         Assert.Equal(2, StaticVariables.mi_UnlockedLevels);
         Assert.Equal(1600, StaticVariables.mi_TotalCoins);
         Assert.InRange(int.Parse(UI.Text_LevelRewards.text), 1, 1599);
-        Run("wait 1.5");
+        Play.Ok("wait 1.5");
         Assert.Equal("3", UI.Text_Headshots.text);
         Assert.Equal("1600", UI.Text_LevelRewards.text);
         Assert.Equal("1600", UI.Text_TotalRewards.text);
-        Run(Btn("Btn_DbleReward"), "wait 1.5");
+        Play.Ok(Btn("Btn_DbleReward"), "wait 1.5");
         Assert.Equal(3200, StaticVariables.mi_TotalCoins);
         Assert.False(UI.mg_BtnDbleReward.activeSelf);
         Assert.Equal("3200", UI.Text_LevelRewards.text);
         Assert.Equal("3200", UI.Text_TotalRewards.text);
         // replaying level 1 (no longer the newest) unlocks nothing more
-        Run(Btn("Btn_Menu"), "wait 1");
+        Play.Ok(Btn("Btn_Menu"), "wait 1");
         Pick(1);
-        Run(Btn("Btn_Begin"), "wait 1");
+        Play.Ok(Btn("Btn_Begin"), "wait 1");
         foreach (int n in new[] { 1, 2, 3 }) Shoot("Dino_" + n + "/Head");
-        Run("wait 5.5");
+        Play.Ok("wait 5.5");
         Assert.Equal(2, StaticVariables.mi_UnlockedLevels);
         Assert.Equal(4800, StaticVariables.mi_TotalCoins);
     }
@@ -208,16 +199,16 @@ public class GameTests
     public void LevelFail_FromPauseRetry_Pays50_ThenDinosNoLongerHuntOrTakeShots()
     {
         Enter(3);
-        Run("wait 0.2", Btn("Btn_MContinue"), Btn("Btn_Pause"), Btn("Btn_PauseRetry"));
+        Play.Ok("wait 0.2", Btn("Btn_MContinue"), Btn("Btn_Pause"), Btn("Btn_PauseRetry"));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(UI.mg_Pause.activeSelf);
         Assert.Equal(GameManager.e_GameState.LF, State);
-        Run("wait 1");
+        Play.Ok("wait 1");
         Assert.True(UI.mg_LF.gameObject.activeSelf);
         Assert.Equal("50", UI.Text_LFRewards.text);
         Assert.Equal(50, StaticVariables.mi_TotalCoins);
         Shoot("Dino_1/Head");
-        Run("wait 10");
+        Play.Ok("wait 10");
         Assert.Equal(100f, Dino(1).mf_HealthVal);
         Assert.Equal(0, raycastfire._instance.mi_HeadShots);
         Assert.Equal(100f, playercontroller._instance._fCurrentHealth);
@@ -228,18 +219,18 @@ public class GameTests
     public void Pause_FreezesTheGame_ResumeGoesOn()
     {
         Enter(1);
-        Run(Btn("Btn_Pause"));
+        Play.Ok(Btn("Btn_Pause"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal(GameManager.e_GameState.Pause, State);
         Assert.True(UI.mg_Pause.activeSelf);
         Vector3 pos = Dino(1).transform.position;
         string timer = TimerHandler._instance.Text_Timer.text;
         float t = TimerHandler._instance.TimeInSec;
-        Run("wait 2");
+        Play.Ok("wait 2");
         Assert.Equal(pos, Dino(1).transform.position);
         Assert.Equal(t, TimerHandler._instance.TimeInSec);
         Assert.Equal(timer, TimerHandler._instance.Text_Timer.text);
-        Run(Btn("Btn_Resume"), "wait 1");
+        Play.Ok(Btn("Btn_Resume"), "wait 1");
         Assert.Equal(1f, Time.timeScale);
         Assert.Equal(GameManager.e_GameState.GamePlay, State);
         Assert.False(UI.mg_Pause.activeSelf);
@@ -256,11 +247,11 @@ public class GameTests
         foreach (var k in cases)
         {
             Enter(1);
-            if (k.pre != null) Run(Btn("Btn_Pause"), Btn(k.pre));
-            else { foreach (int n in new[] { 1, 2, 3 }) Shoot("Dino_" + n + "/Head"); Run("wait 4"); }
-            Run(Btn(k.btn), "wait 0.04");
+            if (k.pre != null) Play.Ok(Btn("Btn_Pause"), Btn(k.pre));
+            else { foreach (int n in new[] { 1, 2, 3 }) Shoot("Dino_" + n + "/Head"); Play.Ok("wait 4"); }
+            Play.Ok(Btn(k.btn), "wait 0.04");
             Assert.Equal("LoadingScene", SceneManager.GetActiveScene().name);
-            Assert.Contains("---- Loading :::: 0_Menu", Run("wait 1"));
+            Assert.Contains("---- Loading :::: 0_Menu", Play.Ok("wait 1"));
             Assert.Equal("0_Menu", SceneManager.GetActiveScene().name);
             Assert.Equal(1f, Time.timeScale);
             Assert.Equal((k.lvlSel, k.upg, k.fromLC), (StaticVariables.mb_ShowLevelsel, StaticVariables.mb_ShowUpgrade, StaticVariables.IsCameFromLC));
@@ -275,16 +266,16 @@ public class GameTests
         Assert.True(GM.mg_BtnXRay.activeSelf);
         Assert.True(UI.mg_XRayTuto.activeSelf);
         Assert.False(Dino(1).mg_Brain.activeSelf);
-        Run(Btn("Btn_XRay"));
+        Play.Ok(Btn("Btn_XRay"));
         var filter = Camera.main.GetComponent<CameraFilterPack_Colors_Adjust_ColorRGB>();
         Assert.True(GM.mb_XRayOn);
         Assert.True(filter.enabled);
         Assert.False(UI.mg_XRayTuto.activeSelf);
         Assert.True(Dino(1).mg_Brain.activeSelf && Dino(2).mg_Heart.activeSelf && Dino(3).mg_Lungs.activeSelf);
         Assert.Equal("Dino_Transparent", Dino(2).transform.GetChild(0).GetComponent<SkinnedMeshRenderer>().material.name);
-        Run("wait 5");
+        Play.Ok("wait 5");
         Assert.InRange(fill.fillAmount, 0.75f, 0.85f);
-        Run(Btn("Btn_XRay"));
+        Play.Ok(Btn("Btn_XRay"));
         Assert.False(GM.mb_XRayOn);
         Assert.False(filter.enabled);
         Assert.False(Dino(1).mg_Brain.activeSelf);
@@ -298,19 +289,19 @@ public class GameTests
         var btn = UI.mg_BtnSlowMo.GetComponent<UnityEngine.UI.Button>();
         Assert.Equal(1, StaticVariables._iSlowMotionCount);
         Assert.True(UI.im_SlowMotion.gameObject.activeSelf);
-        Run(Btn("Btn_SlowMotion"), "wait 0.1");
+        Play.Ok(Btn("Btn_SlowMotion"), "wait 0.1");
         Assert.Equal(0, StaticVariables._iSlowMotionCount);
         Assert.False(btn.interactable);
         Assert.All(new[] { 1, 2, 3 }, n => Assert.Equal((0.5f, 1f), (Dino(n).m_Animator.speed, Dino(n).m_Agent.speed)));
-        Run("wait 9");
+        Play.Ok("wait 9");
         Assert.False(btn.interactable);
-        Assert.Contains("---- Disabled SlowMO", Run("wait 1.2"));
+        Assert.Contains("---- Disabled SlowMO", Play.Ok("wait 1.2"));
         Assert.True(btn.interactable);
         Assert.False(UI.im_SlowMotion.gameObject.activeSelf);
         Assert.True(UI.mg_GetSlowmotion.activeSelf);
         Assert.Equal(1f, Dino(1).m_Animator.speed);
         Assert.Equal(Dino(1).m_DinoState == DinoBehaviourHandler.e_DinoState.Run ? 6f : 2f, Dino(1).m_Agent.speed);
-        Run(Btn("Btn_SlowMotion"));
+        Play.Ok(Btn("Btn_SlowMotion"));
         Assert.Equal(1, StaticVariables._iSlowMotionCount);
         Assert.Equal(1f, UI.im_SlowMotion.fillAmount);
         Assert.True(UI.im_SlowMotion.gameObject.activeSelf);
@@ -330,11 +321,11 @@ public class GameTests
         Shoot("Dino_1/Head", true);
         Assert.False(UI.mg_Tuto[1].activeSelf);
         Assert.Equal("27", UI.Text_BulletCount.text);
-        Run(Btn("Btn_AssaultReload"));
+        Play.Ok(Btn("Btn_AssaultReload"));
         Assert.Equal("30", UI.Text_BulletCount.text);
         Shoot("Dino_2/Head", true);
         Assert.Equal(0, LevelInfo._instance._iWavenum);
-        Run("wait 3.5");
+        Play.Ok("wait 3.5");
         var w2 = LevelInfo._instance.AssaultInfo.m_Waves[1];
         Assert.Equal(1, LevelInfo._instance._iWavenum);
         Assert.True(w2.mg_WaveObj.activeSelf);
@@ -342,7 +333,7 @@ public class GameTests
         Assert.Equal(new[] { "Dino_3", "Dino_4" }, w2.mlist_Dinos.Select(d => d.name));
         Assert.Same(GM.mg_PlayerIns, w2.mlist_Dinos[0].mg_Player);
         Assert.False(LevelInfo._instance.mb_DinosAlert);
-        Run("wait 1");
+        Play.Ok("wait 1");
         Assert.True(AssaultMovement._instance.mb_Reached);
         Assert.Equal(w2.mt_PlayerPos.position, GM.mg_PlayerIns.transform.position);
         Assert.NotNull(GameObject.Find("nextWaveAlert"));
@@ -350,7 +341,7 @@ public class GameTests
         Shoot("Dino_4/Head", true);
         Assert.Equal("4", UI.Text_CurrentTargets.text);
         Assert.Equal(GameManager.e_GameState.LC, State);
-        Run("wait 5");
+        Play.Ok("wait 5");
         Assert.True(UI.mg_LC.gameObject.activeSelf);
         Assert.Equal(4 * 500 + 200, StaticVariables.mi_TotalCoins);
     }
@@ -359,7 +350,7 @@ public class GameTests
     public void PlayerDamage_OpensResumePage_ContinueRestoresHealthAndDinos()
     {
         Enter(8);
-        string o = Run("wait 16");
+        string o = Play.Ok("wait 16");
         Assert.Contains("---- Player Health :::: 10\n", o);
         Assert.Equal(GameManager.e_GameState.Resume, State);
         Assert.Equal(0f, playercontroller._instance._fCurrentHealth);
@@ -367,14 +358,14 @@ public class GameTests
         Assert.False(UI.mg_PlayArea.gameObject.activeSelf);
         var dinos = LevelInfo._instance.AssaultInfo.m_Waves[0].mlist_Dinos;
         Assert.All(dinos, d => Assert.False(d.m_Agent.enabled || d.m_Animator.enabled));
-        Assert.DoesNotContain("---- Player Health", Run("wait 2"));
-        Run("call GameManager Call_GamePlay");
+        Assert.DoesNotContain("---- Player Health", Play.Ok("wait 2"));
+        Play.Ok("call GameManager Call_GamePlay");
         Assert.Equal(100f, playercontroller._instance._fCurrentHealth);
         Assert.Equal(1f, UI.im_PlayerHealthBar.fillAmount);
         Assert.Equal(0f, UI.im_Scratch.fillAmount);
         Assert.All(dinos, d => Assert.True(d.m_Agent.enabled && d.m_Animator.enabled));
         Assert.Equal(GameManager.e_GameState.GamePlay, State);
-        Run("wait 1.1");
+        Play.Ok("wait 1.1");
         Assert.False(UI.mg_Resume.gameObject.activeSelf);
         Assert.True(UI.mg_PlayArea.gameObject.activeSelf);
     }
@@ -389,7 +380,7 @@ public class GameTests
         Enter(2);
         Assert.True(UI.mg_Tuto[1].activeSelf);
         Assert.False(UI.mg_Tuto[0].activeSelf);
-        Run(Btn("Btn_AssaultReload"));
+        Play.Ok(Btn("Btn_AssaultReload"));
         Assert.False(UI.mg_Tuto[1].activeSelf);
     }
 
@@ -397,19 +388,19 @@ public class GameTests
     public void MovementTutorial_FreezesLevel3UntilContinue_ShownOnce()
     {
         Enter(3);
-        Run("wait 0.2");
+        Play.Ok("wait 0.2");
         Assert.True(UI.mg_MovementUI.activeSelf);
         Assert.Equal(0f, Time.timeScale);
         Vector3 pos = Dino(1).transform.position;
-        Run("wait 1");
+        Play.Ok("wait 1");
         Assert.Equal(pos, Dino(1).transform.position);
-        Run(Btn("Btn_MContinue"));
+        Play.Ok(Btn("Btn_MContinue"));
         Assert.Equal(1f, Time.timeScale);
         Assert.False(UI.mg_MovementUI.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("_iMovementTuto"));
-        Run(Btn("Btn_Pause"), Btn("Btn_Menu"), "wait 1");
+        Play.Ok(Btn("Btn_Pause"), Btn("Btn_Menu"), "wait 1");
         Pick(3);
-        Run(Btn("Btn_Begin"), "wait 2");
+        Play.Ok(Btn("Btn_Begin"), "wait 2");
         Assert.Equal(3, StaticVariables.mi_CurrentLevel);
         Assert.Equal(GameManager.e_GameState.GamePlay, State);
         Assert.False(UI.mg_MovementUI.activeSelf);
@@ -422,11 +413,11 @@ public class GameTests
     public void AfterLevelComplete_MoreKillsAndFailOrResumeCallsChangeNothing()
     {
         Load(1);
-        Run("call GameManager Call_LF", "call GameManager Call_Resume");
+        Play.Ok("call GameManager Call_LF", "call GameManager Call_Resume");
         Assert.Equal(GameManager.e_GameState.Objective, State);
-        Run(Btn("Btn_Begin"), "wait 1");
+        Play.Ok(Btn("Btn_Begin"), "wait 1");
         foreach (int n in new[] { 1, 2, 3 }) Shoot("Dino_" + n + "/Head");
-        string o = Run("call GameManager CheckFire true", "call LevelInfo Check_LevelTargets", "call GameManager Call_LF",
+        string o = Play.Ok("call GameManager CheckFire true", "call LevelInfo Check_LevelTargets", "call GameManager Call_LF",
             "call GameManager Call_Resume", "wait 6");
         Assert.Equal(GameManager.e_GameState.LC, State);
         Assert.Equal(3, raycastfire._instance.mi_HeadShots);
@@ -445,10 +436,10 @@ public class GameTests
         Assert.Equal(1, LevelInfo._instance.AssaultInfo.m_Waves[0].mi_TargetsinWaves);
         Shoot("Dino_2/Head", true);
         // the dead dino reports its death again before it is destroyed
-        Run("call DinoBehaviourHandler@Dino_2 Apply_Damage 100 0");
+        Play.Ok("call DinoBehaviourHandler@Dino_2 Apply_Damage 100 0");
         Assert.Equal(0, LevelInfo._instance.AssaultInfo.m_Waves[0].mi_TargetsinWaves);
         Assert.Equal("2", UI.Text_CurrentTargets.text);
-        string o = Run("wait 5");
+        string o = Play.Ok("wait 5");
         Assert.Equal(1, Count(o, "Activate Next Wave"));
         Assert.Equal(1, LevelInfo._instance._iWavenum);
         Assert.Equal(2, LevelInfo._instance.AssaultInfo.m_Waves[1].mi_TargetsinWaves);
@@ -460,23 +451,23 @@ public class GameTests
     {
         Enter(5, "call UpgradeManager UnlockAllUpgrades");
         var fill = UI.im_XRayFill;
-        Run(Btn("Btn_XRay"), "wait 3", Btn("Btn_XRay"));
+        Play.Ok(Btn("Btn_XRay"), "wait 3", Btn("Btn_XRay"));
         float kept = fill.fillAmount;
-        Run("wait 3");
+        Play.Ok("wait 3");
         Assert.Equal(kept, fill.fillAmount);
-        Run(Btn("Btn_XRay"), "wait 12");
+        Play.Ok(Btn("Btn_XRay"), "wait 12");
         Assert.True(fill.fillAmount < 0.5f);
-        Run(Btn("Btn_XRay"));
+        Play.Ok(Btn("Btn_XRay"));
         Assert.True(GM.mb_XRayOn);
-        Run("wait 14");
+        Play.Ok("wait 14");
         Assert.False(GM.mb_XRayOn);
         Assert.False(Camera.main.GetComponent<CameraFilterPack_Colors_Adjust_ColorRGB>().enabled);
         Assert.InRange(fill.fillAmount, 0.01f, 0.4f);
-        Run(Btn("Btn_XRay"));
+        Play.Ok(Btn("Btn_XRay"));
         Assert.False(GM.mb_XRayOn);
-        Run("wait 10");
+        Play.Ok("wait 10");
         Assert.Equal(1f, fill.fillAmount);
-        Run(Btn("Btn_XRay"));
+        Play.Ok(Btn("Btn_XRay"));
         Assert.True(GM.mb_XRayOn);
     }
 
@@ -493,7 +484,7 @@ public class GameTests
         Assert.Equal(0, car.stopPoint);
         Shoot("Dino_1/Head", true);
         Shoot("Dino_2/Head", true);
-        Run("wait 4.5");
+        Play.Ok("wait 4.5");
         Assert.Equal(1, car.stopPoint);
         Assert.True(UI.mg_AlertMsg.activeSelf);
         Assert.Same(car.transform, GM.mg_PlayerIns.transform.parent);
@@ -522,7 +513,7 @@ public class GameTests
         Assert.Equal(DinoBehaviourHandler.e_DinoState.Died, d.m_DinoState);
         Assert.False(d.GetComponent<hoMove>().enabled);
         Assert.NotNull(d.GetComponent<Rigidbody>());
-        Run("wait 0.5");
+        Play.Ok("wait 0.5");
         Assert.True(d.transform.position.y < y - 0.5f);
         Assert.Equal(1, raycastfire._instance.mi_HeadShots);
     }

@@ -14,28 +14,28 @@ public class PartsTests
         var sm = Sound_Manager._instance;
         Assert.Equal(14, sm.mlist_Sounds.Count);
         Assert.True(sm.Sound_Menu.isPlaying);
-        Kit.Ok("call MenuHandler OnBtnClick Btn_Play", "call Sound_Manager Stop_AllSounds");
+        Play.Ok("call MenuHandler OnBtnClick Btn_Play", "call Sound_Manager Stop_AllSounds");
         Assert.All(sm.mlist_Sounds, s => Assert.False(s.isPlaying));
-        Kit.Ok("call Sound_Manager ChangeSoundState");
+        Play.Ok("call Sound_Manager ChangeSoundState");
         Assert.Equal((0, 0f), (StaticVariables.iSoundStatus, AudioListener.volume));
-        Kit.Ok("call Sound_Manager ChangeSoundState");
+        Play.Ok("call Sound_Manager ChangeSoundState");
         Assert.Equal((1, 1f), (StaticVariables.iSoundStatus, AudioListener.volume));
         StaticVariables.iSoundStatus = -1;
-        Kit.Ok("call Sound_Manager ChangeSoundState");
+        Play.Ok("call Sound_Manager ChangeSoundState");
         Assert.Equal((1, 1f), (StaticVariables.iSoundStatus, AudioListener.volume));
     }
 
     /// <summary>A fresh TimerHandler with its Text, set up, run for 1 s and removed; the text and the handler.</summary>
     static (string, TimerHandler) Timer(TimerHandler.e_TimeFormat format, float start, bool up = false)
     {
-        Kit.Ok("add TimerHandler");
+        Play.Ok("add TimerHandler");
         var t = Find<TimerHandler>();
         t.Text_Timer = t.gameObject.AddComponent<Text>();
         (t.m_TimeType, t.m_TimeFormat, t.TimeInSec, t.TimerCanRun) = (up ? TimerHandler.e_TimeType.Increment : TimerHandler.e_TimeType.Decrement, format, start, true);
-        Assert.Equal(up && start == 0, Kit.Ok("wait 1").Contains("---- Call Revive"));
+        Assert.Equal(up && start == 0, Play.Ok("wait 1").Contains("---- Call Revive"));
         string s = t.Text_Timer.text;
         Object.Destroy(t.gameObject);
-        Kit.Ok("wait 0.04");
+        Play.Ok("wait 0.04");
         return (s, t);
     }
 
@@ -71,18 +71,18 @@ public class PartsTests
     public void FadeInOut_FadesInThenOutAndHides()
     {
         Play.Start();
-        Kit.Ok("add FadeInOut");
+        Play.Ok("add FadeInOut");
         var img = new GameObject("Fade").AddComponent<Image>();
         img.color = new Color(0.2f, 0.3f, 0.4f, 0f);
         img.gameObject.SetActive(false);
         Find<FadeInOut>().FadeImage = img.gameObject;
-        Kit.Ok("call FadeInOut Call_Fade 0.1 0.5", "wait 0.35");
+        Play.Ok("call FadeInOut Call_Fade 0.1 0.5", "wait 0.35");
         Assert.True(img.gameObject.activeSelf && img.color.a > 0.3f && img.color.a < 0.7f);
-        Kit.Ok("wait 0.3");
+        Play.Ok("wait 0.3");
         Assert.Equal((1f, 0.2f), (img.color.a, img.color.r));
-        Kit.Ok("wait 0.5");
+        Play.Ok("wait 0.5");
         Assert.True(img.gameObject.activeSelf && img.color.a > 0.05f && img.color.a < 0.95f);
-        Kit.Ok("wait 0.3");
+        Play.Ok("wait 0.3");
         Assert.Equal((0f, false), (img.color.a, img.gameObject.activeSelf));
     }
 
@@ -91,15 +91,15 @@ public class PartsTests
     {
         const string P = "call PageAnimHandler@MainMenu Call_Tween";
         Play.Start();
-        Kit.Ok("wait 0.6");
+        Play.Ok("wait 0.6");
         var page = Kit.Mh.mg_UIObjs[0].GetComponent<PageAnimHandler>();
         Assert.Equal(5, page.Tween_Objs.Length);
-        Kit.Ok(P + "Out", "wait 0.3");
+        Play.Ok(P + "Out", "wait 0.3");
         Assert.All(page.Tween_Objs, t => Assert.Equal(Vector3.zero, t.transform.localScale));
-        Kit.Ok(P + "In 2", "wait 0.5");
+        Play.Ok(P + "In 2", "wait 0.5");
         for (int i = 0; i < 5; i++)
             Assert.Equal(i == 2 ? Vector3.one : Vector3.zero, page.Tween_Objs[i].transform.localScale);
-        Kit.Ok(P + "In", "wait 0.5");
+        Play.Ok(P + "In", "wait 0.5");
         Assert.All(page.Tween_Objs, t => Assert.Equal(Vector3.one, t.transform.localScale));
     }
 
@@ -107,10 +107,10 @@ public class PartsTests
     public void ButtonClickEffect_PressShrinksTheParentAndBack()
     {
         Play.Start();
-        Kit.Ok("wait 0.6", "press Btn_Settings/Effect", "wait 0.1");
+        Play.Ok("wait 0.6", "press Btn_Settings/Effect", "wait 0.1");
         Transform b = Kit.Mh.mg_UIObjs[0].transform.Find("Btn_Settings");
         Assert.Equal(0.85f, b.localScale.x, 2);
-        Kit.Ok("wait 0.15");
+        Play.Ok("wait 0.15");
         Assert.Equal(Vector3.one, b.localScale);
     }
 
@@ -120,10 +120,10 @@ public class PartsTests
         Play.Start();
         var r = Find<RotateObject>();
         float y = r.transform.eulerAngles.y;
-        Kit.Ok("wait 1");
+        Play.Ok("wait 1");
         Assert.Equal((y + 30f) % 360f, r.transform.eulerAngles.y, 2);
         r.RoteationSpeed = -90;
-        Kit.Ok("wait 0.5");
+        Play.Ok("wait 0.5");
         Assert.Equal((y - 15f + 360f) % 360f, r.transform.eulerAngles.y, 2);
     }
 
@@ -137,7 +137,7 @@ public class PartsTests
             {
                 SystemInfo.graphicsMemorySize = mem;
                 QualitySettings.SetQualityLevel(5);
-                Kit.Ok("add QualitySettingsInGame", "wait 0.04");
+                Play.Ok("add QualitySettingsInGame", "wait 0.04");
                 Assert.Equal(level, QualitySettings.GetQualityLevel());
             }
         }
@@ -149,15 +149,15 @@ public class PartsTests
     {
         Play.Start();
         Kit.Upgrade(4);
-        Kit.Ok("call UpgradeManager OnBtnClick Btn_Play", "wait 0.2");
+        Play.Ok("call UpgradeManager OnBtnClick Btn_Play", "wait 0.2");
         var tw = Find<TypeWriter_CS>();
         Assert.Equal(LevelManager._instance.ms_LvlObjmsgs[3], tw.Word);
         string seen = tw.Text_Show.text;
         Assert.StartsWith(seen, tw.Word);
         Assert.InRange(seen.Length, 1, tw.Word.Length - 2);
-        Kit.Ok("wait 0.04");
+        Play.Ok("wait 0.04");
         Assert.Equal(tw.Word.Substring(0, seen.Length + 1), tw.Text_Show.text);
-        Kit.Ok("wait 3");
+        Play.Ok("wait 3");
         Assert.Equal(tw.Word, tw.Text_Show.text);
     }
 
@@ -165,7 +165,7 @@ public class PartsTests
     public void Gradient_VerticalAndHorizontalWithOffset()
     {
         Play.Start();
-        Kit.Ok("add Gradient");
+        Play.Ok("add Gradient");
         var g = Find<Gradient>();
         byte[] Run(Gradient.Type type, float offset)
         {
@@ -192,7 +192,7 @@ public class PartsTests
     public void TestScript_ClassesLog()
     {
         Play.Start();
-        string o = Kit.Ok("add Test_Int", "wait 0.04", "add MyPartialClass", "call MyPartialClass Test1 7", "call MyPartialClass Test2 8");
+        string o = Play.Ok("add Test_Int", "wait 0.04", "add MyPartialClass", "call MyPartialClass Test1 7", "call MyPartialClass Test2 8");
         foreach (string s in new[] { "**** INT :::: 40", "**** STR :::: how", "---- Multiplication Res :::: 40",
             "---- Addition Res :::: hai hello", "---- P1 ::::7", "---- P2 ::::8" })
             Assert.Contains(s, o);

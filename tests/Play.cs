@@ -25,6 +25,15 @@ public static class Play
         return Capture(() => { foreach (string l in lines) Host.Run(l); });
     }
 
+    /// <summary>Runs the commands and checks that none printed a host error or an exception.</summary>
+    public static string Ok(params string[] lines)
+    {
+        string o = Run(lines);
+        Assert.DoesNotContain("\n! ", "\n" + o);
+        Assert.DoesNotContain("Exception", o);
+        return o;
+    }
+
     static string Capture(Action a)
     {
         TextWriter old = Console.Out;

@@ -24,7 +24,7 @@ public class ShootingTests
         Shoot("Dino_2/Mesh");
         Assert.Equal(60f, d2.mf_HealthVal);
         Assert.NotEqual(DinoBehaviourHandler.e_DinoState.Died, d2.m_DinoState);
-        Run("wait 0.1");
+        Play.Ok("wait 0.1");
         Assert.All(d1.m_Colliders, c => Assert.False(c.enabled));
         Shoot("Dino_2/Mesh");
         Shoot("Dino_2/Mesh");
@@ -32,11 +32,11 @@ public class ShootingTests
         Assert.Equal("Body Shot", UI.Text_ShotName.text);
         Assert.Equal(new[] { 1, 0, 0, 0 }, Shots);
         Assert.Equal("2", UI.Text_CurrentTargets.text);
-        Run("wait 3.5");
+        Play.Ok("wait 3.5");
         Assert.True(d1 == null);
         Shoot("Dino_3/Head");
         Assert.Equal(GameManager.e_GameState.LC, GM.m_GameState);
-        Run("wait 5.5");
+        Play.Ok("wait 5.5");
         Assert.Equal(new[] { "2", "0", "0", "0" }, LCTexts);
         Assert.Equal(2 * 500 + 100, StaticVariables.mi_TotalCoins);
         Assert.Equal("1100", UI.Text_LevelRewards.text);
@@ -49,7 +49,7 @@ public class ShootingTests
         Assert.Equal("SniperPlayer_2(Clone)", GM.mg_PlayerIns.name);
         Shoot("Dino_1/Head");
         Assert.Equal(100f, Dino(1).mf_HealthVal);
-        Run("call InGameUIHandler OnBtnClick Btn_XRay");
+        Play.Ok("call InGameUIHandler OnBtnClick Btn_XRay");
         Shoot("Dino_1/Brain");
         Assert.Equal("Brain Shot", UI.Text_ShotName.text);
         Shoot("Dino_2/Heart");
@@ -58,7 +58,7 @@ public class ShootingTests
         Assert.Equal("Lung Shot", UI.Text_ShotName.text);
         Assert.Equal(new[] { 0, 1, 1, 1 }, Shots);
         Assert.Equal(GameManager.e_GameState.LC, GM.m_GameState);
-        Run("wait 5.5");
+        Play.Ok("wait 5.5");
         Assert.Equal(new[] { "0", "1", "1", "1" }, LCTexts);
         Assert.Equal(300 + 150 + 150 + 500, StaticVariables.mi_TotalCoins);
     }
@@ -81,7 +81,7 @@ public class ShootingTests
             Assert.Equal(DinoBehaviourHandler.e_DinoState.Died, d.m_DinoState);
         }
         Assert.Equal(new[] { 0, 0, heart, 3 - heart }, Shots);
-        Run("wait 5.5");
+        Play.Ok("wait 5.5");
         Assert.Equal(3 * 150 + 1000, StaticVariables.mi_TotalCoins);
         Assert.Equal("1450", UI.Text_LevelRewards.text);
     }
