@@ -12,12 +12,7 @@ public class GameTests
     /// <summary>From the main menu: level lv picked and loaded on its objective page.</summary>
     internal static string Pick(int lv, params string[] beforePlay)
     {
-        var c = new List<string> { "call MenuHandler OnBtnClick Btn_Play", "wait 1" };
-        if (lv > 1) c.Add("call LevelSelectionHandler UnlockAllLvls");
-        c.AddRange(new[] { "call LevelSelectionHandler Select_Level " + lv, "wait 1" });
-        c.AddRange(beforePlay);
-        c.AddRange(new[] { "call UpgradeManager OnBtnClick Btn_Play", "wait 0.3" });
-        return Play.Ok(c.ToArray());
+        return Kit.Upgrade(lv, lv > 1) + Play.Ok(beforePlay) + Play.Ok("call UpgradeManager OnBtnClick Btn_Play", "wait 0.3");
     }
 
     internal static string Load(int lv, params string[] beforePlay) { Play.Start(); return Pick(lv, beforePlay); }
