@@ -176,6 +176,13 @@ public static class GameScenes
         gm.clr_RainFog = new Color(0.4f, 0.4f, 0.45f);
         gm.newSkyBoxMats = new Material[20];
         gm.fogColors = new Color[20];
+        if (scene == "Snow_19")
+        {
+            // The scene's own lighting settings, which GameManager leaves as they are outside "Forest_19".
+            RenderSettings.skybox = Build.Material("Sky_Snow");
+            RenderSettings.fog = true;
+            RenderSettings.fogColor = new Color(0.85f, 0.9f, 0.95f);
+        }
         var matNormal = Build.Material("Dino_Normal");
         var matXRay = Build.Material("Dino_Transparent");
 

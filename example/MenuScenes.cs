@@ -107,8 +107,10 @@ public static class MenuScenes
         Build.Obj<QualitySettingsInGame>("Quality", root);
         GameObject env = O("Environment", root, false);
         Build.Obj<RotateObject>("GunDisplay", env).RoteationSpeed = 30;
-        var mh = Build.Obj<MenuHandler>("MenuHandler", root);
+        // MenuHandler sits on MenuObj, whose activation re-reads the page flags; "Upgrade" opens with MenuObj off, so it keeps its own object there.
+        GameObject own = onUpgrade ? O("MenuHandler", root) : null;
         GameObject menu = O("MenuObj", root, !onUpgrade), up = O("UpgradeObj", root, onUpgrade);
+        var mh = (own ?? menu).AddComponent<MenuHandler>();
         menu.AddComponent<Canvas>();
         up.AddComponent<Canvas>();
 
@@ -195,7 +197,7 @@ public static class MenuScenes
         mh.mg_BtnCoinsPack = shop[7];
         mh.MenuObj = menu;
         mh.UpgradeObj = up;
-        mh.IsShowWatchToUnlockPage = true;
+        mh.IsShowWatchToUnlockPage = !onUpgrade;
         Build.Set(mh, "_environment", env);
 
         Upgrade(up, mh);

@@ -1,4 +1,4 @@
-// The host: loads the menu, then runs typed commands (call, press, aim, wait, get, add, show) on frames of 1/30 s.
+// The host: loads the menu, then runs typed commands (call, press, aim, wait, get, set, add, show) on frames of 1/30 s.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -69,9 +69,9 @@ public static class Host
         if (a.Length == 0) return;
         try
         {
-            int need = Array.IndexOf(new[] { "show", "press", "aim", "wait", "add", "call", "get" }, a[0]);
+            int need = Array.IndexOf(new[] { "show", "press", "aim", "wait", "add", "call", "get", "set" }, a[0]);
             if (need < 0) throw new HostError("unknown command " + a[0]);
-            if (a.Length < (need == 0 ? 1 : need < 5 ? 2 : 3)) throw new HostError("missing arguments");
+            if (a.Length < (need == 0 ? 1 : need < 5 ? 2 : need < 7 ? 3 : 4)) throw new HostError("missing arguments");
             switch (a[0])
             {
                 case "call": Call(a[1], a[2], a.Skip(3).ToArray()); break;
@@ -86,7 +86,8 @@ public static class Host
                     if (!float.TryParse(a[1], NumberStyles.Float, Inv, out float t)) throw new HostError("not a number: " + a[1]);
                     Wait(t);
                     break;
-                case "get": Get(a[1], a[2]); break;
+                case "get": Get(a[1], a[2], null); break;
+                case "set": Get(a[1], a[2], string.Join(" ", a.Skip(3))); break;
                 case "add":
                     Type type = Comp(FindType(a[1]));
                     new GameObject(type.Name).AddComponent(type);
@@ -173,7 +174,8 @@ public static class Host
         foreach (IPointerUpHandler h in go.GetComponents<IPointerUpHandler>()) h.OnPointerUp(data);
     }
 
-    static void Get(string spec, string name)
+    /// <summary>Prints a field or property; with a value, sets it first.</summary>
+    static void Get(string spec, string name, string value)
     {
         Type type = FindType(spec.Split('@')[0]);
         MemberInfo m = Members(type, name).FirstOrDefault(x => x is FieldInfo || x is PropertyInfo);
@@ -181,6 +183,11 @@ public static class Host
         var f = m as FieldInfo;
         var p = m as PropertyInfo;
         object target = (f != null ? f.IsStatic : p.GetMethod.IsStatic) ? null : Target(spec, type);
+        if (value != null)
+        {
+            if (f != null) f.SetValue(target, Convert(value, f.FieldType));
+            else p.SetValue(target, Convert(value, p.PropertyType));
+        }
         object v = f != null ? f.GetValue(target) : p.GetValue(target);
         Console.WriteLine(type.Name + "." + name + " = " + Fmt(v));
     }

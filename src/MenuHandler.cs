@@ -104,6 +104,11 @@ public class MenuHandler : MonoBehaviour
         else if (StaticVariables.mb_ShowUpgrade)
         {
             Debug.LogError("--- MenuHandler ShowUpgrade");
+            if (StaticVariables.strUnlockedSnipers == StaticVariables.strUnlockedSniperRef &&
+                 StaticVariables.strUnlockedAssaults == StaticVariables.strUnlockedAssaultRef)
+            {
+                IsShowWatchToUnlockPage = false;
+            }
             // Awake has already set _instance on this object, so _instance and this refer to the
             // same handler here.
             _instance.UpgradeObj.SetActive(true);

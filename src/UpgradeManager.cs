@@ -258,8 +258,8 @@ public class UpgradeManager : MonoBehaviour
         if(StaticVariables.mi_Guntype == 1)
         {
             Debug.Log("0 index=" + StaticVariables.strUnlockedSnipers.IndexOf('0'));
-            // IndexOf returns -1 when every gun is unlocked, so mi_GunID becomes 0 and the later
-            // mi_GunID - 1 indexing throws. Example: "1100" gives index 2, so gun 3 is shown.
+            // MenuHandler clears the watch flag once every gun is unlocked, so a '0' is found here.
+            // Example: "1100" gives index 2, so gun 3 is shown.
             mi_GunID = StaticVariables.strUnlockedSnipers.IndexOf('0') + 1;
         }
         else
@@ -572,7 +572,11 @@ public class UpgradeManager : MonoBehaviour
 
     void Call_Store ()
 	{
-		
+		mg_Store.SetActive (true);
+		iTween.ValueTo(mg_Store.gameObject,iTween.Hash("from",0,"to",1,"Time",0.5f,
+			"easetype",iTween.EaseType.linear,
+			"OnUpdate","SpriteFade",
+			"OnComplete","OnFadeComplete","OnCompleteTarget",gameObject,"onupdatetarget",gameObject));
 	}
 
 	void SpriteFade (float _val)

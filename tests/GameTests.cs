@@ -61,7 +61,7 @@ public class GameTests
         var cases = new (int lv, string sky, string fog, string theme)[] {
             (1, "Sky_Forest", "clr_ForestFog", "Sound_ForestTheme"), (3, "Sky_Rainy", "clr_RainFog", "Sound_ForestTheme"),
             (2, "Sky_Level_2", null, "Sound_ForestTheme"), (9, "Sky_Desert", "clr_DesertFog", "Sound_DesertTheme"),
-            (15, null, "", "Sound_Snow") };
+            (15, "Sky_Snow", "", "Sound_Snow") };
         foreach (var k in cases)
         {
             RenderSettings.fog = false;
@@ -70,9 +70,8 @@ public class GameTests
             Load(k.lv);
             Assert.Equal(k.lv == 15 ? "Snow_19" : "Forest_19", SceneManager.GetActiveScene().name);
             Assert.Equal(k.sky, RenderSettings.skybox?.name);
-            Color fog = k.fog == null ? GM.fogColors[k.lv - 1] : k.fog == "" ? Color.black : (Color)typeof(GameManager).GetField(k.fog).GetValue(GM);
-            Assert.Equal(fog, RenderSettings.fogColor);
-            Assert.Equal(k.lv != 15, RenderSettings.fog);
+            Color fog = k.fog == null ? GM.fogColors[k.lv - 1] : k.fog == "" ? new Color(0.85f, 0.9f, 0.95f) : (Color)typeof(GameManager).GetField(k.fog).GetValue(GM);
+            Assert.Equal((fog, true), (RenderSettings.fogColor, RenderSettings.fog));
             foreach (string s in new[] { "Sound_ForestTheme", "Sound_DesertTheme", "Sound_Snow" })
                 Assert.Equal(s == k.theme, ((AudioSource)typeof(Sound_Manager).GetField(s).GetValue(Sound_Manager._instance)).isPlaying);
         }

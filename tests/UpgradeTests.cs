@@ -198,8 +198,8 @@ public class UpgradeTests
         Kit.Upgrade(1);
         Play.Ok(Next, "wait 0.1", Next, "wait 0.1", Btn("Btn_StoreM"));
         Assert.Equal("00000", Kit.On(Um.mg_SniperGuns));
-        Play.Ok("wait 0.4");
-        Assert.Equal("001", Kit.On(Um.mg_UIObjs));
+        Play.Ok("wait 0.9");
+        Assert.Equal(("001", 1f), (Kit.On(Um.mg_UIObjs), Um.mg_Store.GetComponent<CanvasGroup>().alpha));
 
         Play.Ok(Btn("Btn_Packs"));
         Assert.Same(Um.spr_Sel, Um.mg_BtnPacks.GetComponent<Image>().sprite);
@@ -208,6 +208,9 @@ public class UpgradeTests
         Assert.Equal(1f, Um.mg_Packs.GetComponent<CanvasGroup>().alpha, 3);
         Assert.Equal(0f, Um.mg_Store.GetComponent<CanvasGroup>().alpha, 3);
         Assert.False(Um.mg_Store.activeSelf);
+        // The store tab fades the store back in.
+        Play.Ok(Btn("Btn_Store"), "wait 0.6");
+        Assert.Equal((true, 1f), (Um.mg_Store.activeSelf, Um.mg_Store.GetComponent<CanvasGroup>().alpha));
 
         // Back from the store: the saved gun again, the browsed one dropped.
         Play.Ok(Btn("Btn_BackStore"), "wait 0.5");

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's navigation, plain: the whole ground is walkable and an agent walks straight to its destination.
+// Stand-in for the Unity engine's navigation, plain: the whole ground, flat at height 0, is walkable and an agent walks straight to its destination.
 namespace UnityEngine.AI
 {
     public class NavMeshAgent : Behaviour
@@ -42,10 +42,10 @@ namespace UnityEngine.AI
     {
         public const int AllAreas = -1;
 
-        /// <summary>The whole ground is walkable: the hit is the point itself.</summary>
+        /// <summary>The whole ground, flat at height 0, is walkable: the hit is the point below or above the source.</summary>
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, hit = true };
+            hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0f, sourcePosition.z), normal = Vector3.up, hit = true };
             return true;
         }
     }

@@ -8,6 +8,27 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public Material material;
+        /// <summary>The mesh's vertex colours after the mesh effects, from the last time the graphic became active.</summary>
+        public Color32[] vertexColors;
+
+        /// <summary>Rebuilds the mesh: one quad of the default 100 x 100 rect around the pivot, handed to each mesh effect on the object.</summary>
+        protected virtual void OnEnable()
+        {
+            var vh = new VertexHelper();
+            foreach (Vector3 corner in new[] { new Vector3(-50f, -50f), new Vector3(-50f, 50f), new Vector3(50f, 50f), new Vector3(50f, -50f) })
+                vh.AddVert(corner, color, Vector2.zero);
+            vh.AddTriangle(0, 1, 2);
+            vh.AddTriangle(2, 3, 0);
+            foreach (BaseMeshEffect effect in GetComponents<BaseMeshEffect>())
+                effect.ModifyMesh(vh);
+            vertexColors = new Color32[vh.currentVertCount];
+            var v = new UIVertex();
+            for (int i = 0; i < vertexColors.Length; i++)
+            {
+                vh.PopulateUIVertex(ref v, i);
+                vertexColors[i] = v.color;
+            }
+        }
     }
 
     public class Image : Graphic
