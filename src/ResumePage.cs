@@ -30,6 +30,5 @@ public class ResumePage : MonoBehaviour
                 LevelInfo._instance.AssaultInfo.m_Waves[LevelInfo._instance._iWavenum].mlist_Dinos[i].StopDino();
             }
         }
-        gameObject.SetActive(true);
     }
 }

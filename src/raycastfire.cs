@@ -64,10 +64,18 @@ public class raycastfire : MonoBehaviour
     {
         switch (_shot)
         {
-            case 0: mi_HeadShots++; break;
-            case 1: mi_BrainShots++; break;
-            case 2: mi_HeartShots++; break;
-            case 3: mi_LungShots++; break;
+            case 0:
+                mi_HeadShots++;
+                break;
+            case 1:
+                mi_BrainShots++;
+                break;
+            case 2:
+                mi_HeartShots++;
+                break;
+            case 3:
+                mi_LungShots++;
+                break;
         }
     }
 }
