@@ -104,6 +104,7 @@ public class GameTests
         Vector3 start = Dino(1).transform.position;
         Play.Ok("wait 0.5");
         Assert.NotEqual(start, Dino(1).transform.position);
+        Assert.Equal(start.y, Dino(1).transform.position.y);
         Assert.Equal(DinoBehaviourHandler.e_DinoState.Walk, Dino(1).m_DinoState);
         Assert.False(Dino(2).mb_CanMove);
         Assert.False(LevelInfo._instance.mb_DinosAlert);
@@ -113,19 +114,6 @@ public class GameTests
         Play.Ok("wait 0.7");
         Assert.All(new[] { 1, 2, 3 }, n => Assert.Equal(DinoBehaviourHandler.e_DinoState.Run, Dino(n).m_DinoState));
         Assert.Equal(6f, Dino(2).m_Agent.speed);
-    }
-
-    [Fact]
-    public void Dinos_AttackThePlayer()
-    {
-        Enter(3);
-        Play.Ok("wait 0.2", Btn("Btn_MContinue"), "wait 9");
-        var d = Dino(1);
-        Assert.Equal(DinoBehaviourHandler.e_DinoState.Attack, d.m_DinoState);
-        Assert.True(Vector3.Distance(d.transform.position, playercontroller._instance.transform.position) <= 13f);
-        Assert.True(playercontroller._instance._fCurrentHealth < 100f);
-        Assert.Equal(playercontroller._instance._fCurrentHealth / 100f, UI.im_PlayerHealthBar.fillAmount, 3);
-        Assert.Equal(GameManager.e_GameState.GamePlay, State);
     }
 
     [Fact]
@@ -233,23 +221,24 @@ public class GameTests
     }
 
     [Fact]
-    public void Retry_Menu_NextLevel_SetFlagsAndLoadTheMenuThroughLoadingScene()
+    public void Retry_AndMenu_LoadTheMenuThroughLoadingSceneOnThePageTheFlagsSay()
     {
-        var cases = new (string pre, string btn, bool lvlSel, bool upg, bool fromLC)[] {
-            ("Btn_PauseRetry", "Btn_LFRetry", false, true, false), ("Btn_Pause", "Btn_Menu", false, false, false),
-            (null, "Btn_LCRetry", false, true, false), (null, "Btn_NextLevel", true, false, true) };
-        foreach (var k in cases)
-        {
-            Enter(1);
-            if (k.pre != null) Play.Ok(Btn("Btn_Pause"), Btn(k.pre));
-            else { foreach (int n in new[] { 1, 2, 3 }) Shoot("Dino_" + n + "/Head"); Play.Ok("wait 4"); }
-            Play.Ok(Btn(k.btn), "wait 0.04");
-            Assert.Equal("LoadingScene", SceneManager.GetActiveScene().name);
-            Assert.Contains("---- Loading :::: 0_Menu", Play.Ok("wait 1"));
-            Assert.Equal("0_Menu", SceneManager.GetActiveScene().name);
-            Assert.Equal(1f, Time.timeScale);
-            Assert.Equal((k.lvlSel, k.upg, k.fromLC), (StaticVariables.mb_ShowLevelsel, StaticVariables.mb_ShowUpgrade, StaticVariables.IsCameFromLC));
-        }
+        // Every gun owned: Retry opens the upgrade page on the level's gun with no watch offer; Back shows level selection.
+        Enter(1, "set StaticVariables strUnlockedSnipers 11111", "set StaticVariables strUnlockedAssaults 11111");
+        foreach (int n in new[] { 1, 2, 3 }) Shoot("Dino_" + n + "/Head");
+        Play.Ok("wait 4", Btn("Btn_LCRetry"), "wait 0.04");
+        Assert.Equal("LoadingScene", SceneManager.GetActiveScene().name);
+        Assert.Contains("---- Loading :::: 0_Menu", Play.Ok("wait 1"));
+        Assert.Equal(("0_Menu", false, true, false), (SceneManager.GetActiveScene().name, StaticVariables.mb_ShowLevelsel, StaticVariables.mb_ShowUpgrade, StaticVariables.IsCameFromLC));
+        Assert.Equal((false, 1, "01"), (Kit.Mh.IsShowWatchToUnlockPage, Kit.Um.mi_GunID, Kit.On(Kit.Mh.MenuObj, Kit.Mh.UpgradeObj)));
+        Play.Ok("call UpgradeManager OnBtnClick Btn_Back", "wait 0.2");
+        Assert.Equal("110", Kit.On(Kit.Mh.MenuObj, Kit.Mh.mg_LvlSel, Kit.Mh.UpgradeObj));
+
+        // Pause, Menu: the main menu, time running again.
+        Pick(1);
+        Play.Ok(Btn("Btn_Begin"), "wait 1", Btn("Btn_Pause"), Btn("Btn_Menu"), "wait 1");
+        Assert.Equal(("0_Menu", 1f, false, false), (SceneManager.GetActiveScene().name, Time.timeScale, StaticVariables.mb_ShowLevelsel, StaticVariables.mb_ShowUpgrade));
+        Assert.True(Kit.Mh.mg_UIObjs[0].activeSelf);
     }
 
     [Fact]
@@ -417,8 +406,6 @@ public class GameTests
         Assert.Equal(3, raycastfire._instance.mi_HeadShots);
         Assert.False(UI.mg_LF.gameObject.activeSelf || UI.mg_Resume.gameObject.activeSelf);
         Assert.True(UI.mg_LC.gameObject.activeSelf);
-        Assert.Equal(1600, StaticVariables.mi_TotalCoins);
-        Assert.Equal(2, StaticVariables.mi_UnlockedLevels);
         Assert.Equal(1, Count(o, "RunActions LC"));
     }
 

@@ -190,16 +190,18 @@ public class MenuTests
     }
 
     [Fact]
-    public void GotoUpgrade_ThroughTheLoadingScene()
+    public void GotoUpgrade_ThroughTheLoadingScene_OnTheLevelsGun_PlayLoadsTheLevel()
     {
         Play.Start();
-        Play.Ok(M("Btn_Play"), "wait 0.2", Kit.LS + "GotoUpgrade", "wait 0.04");
+        Kit.Upgrade(7);
+        Play.Ok("call UpgradeManager OnBtnClick Btn_Back", "wait 0.2", Kit.LS + "GotoUpgrade", "wait 0.04");
         Assert.Equal("LoadingScene", Kit.Scene);
         Assert.Contains("---- Loading :::: Upgrade", Play.Ok("wait 0.5"));
-        Assert.Equal(("Upgrade", true, "1"), (Kit.Scene, Kit.Um.isActiveAndEnabled, Kit.On(Kit.Um.mg_SniperGuns[0])));
-        Play.Ok("call MenuHandler GotoUpgrade", "wait 0.04");
+        Play.Ok("call MenuHandler GotoUpgrade", "wait 0.6");
+        Assert.Equal(("Upgrade", "Upgrade", "100", false), (Kit.Scene, StaticVariables._sSceneToLoad, Kit.On(Kit.Um.mg_UIObjs), Kit.Um.WatchVideoPageRef.gameObject.activeSelf));
+        Play.Ok("call UpgradeManager OnBtnClick Btn_Play", "wait 0.04");
         Assert.Equal("LoadingScene", Kit.Scene);
         Play.Ok("wait 0.5");
-        Assert.Equal(("Upgrade", "Upgrade"), (Kit.Scene, StaticVariables._sSceneToLoad));
+        Assert.Equal(("Forest_19", 7, 1), (Kit.Scene, StaticVariables.mi_CurrentLevel, StaticVariables.mi_Guntype));
     }
 }

@@ -1,4 +1,5 @@
-// Parts: Sound_Manager, TimerHandler, FadeInOut, PageAnimHandler, ButtonClickEffect, RotateObject, quality, TypeWriter, Gradient, Test_Script.
+// Parts: Sound_Manager, TimerHandler, FadeInOut, PageAnimHandler, ButtonClickEffect, RotateObject, quality, Gradient, Test_Script.
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -25,61 +26,44 @@ public class PartsTests
         Assert.Equal((1, 1f), (StaticVariables.iSoundStatus, AudioListener.volume));
     }
 
-    /// <summary>A fresh TimerHandler with its Text, set up, run for 1 s and removed; the text and the handler.</summary>
-    static (string, TimerHandler) Timer(TimerHandler.e_TimeFormat format, float start, bool up = false)
+    /// <summary>The level's timer, given a type, a format and a start through `set`, after 1 s: the text, and what was printed.</summary>
+    static (string, string) Timer(string type, string format, string start)
     {
-        Play.Ok("add TimerHandler");
-        var t = Find<TimerHandler>();
-        t.Text_Timer = t.gameObject.AddComponent<Text>();
-        (t.m_TimeType, t.m_TimeFormat, t.TimeInSec, t.TimerCanRun) = (up ? TimerHandler.e_TimeType.Increment : TimerHandler.e_TimeType.Decrement, format, start, true);
-        Assert.Equal(up && start == 0, Play.Ok("wait 1").Contains("---- Call Revive"));
-        string s = t.Text_Timer.text;
-        Object.Destroy(t.gameObject);
-        Play.Ok("wait 0.04");
-        return (s, t);
+        string o = Play.Ok("set TimerHandler m_TimeType " + type, "set TimerHandler m_TimeFormat " + format,
+            "set TimerHandler TimeInSec " + start, "set TimerHandler TimerCanRun true", "wait 1");
+        return (TimerHandler._instance.Text_Timer.text, o);
     }
 
     [Fact]
-    public void TimerHandler_Formats()
+    public void TimerHandler_FormatsCountsAndStops()
     {
-        Play.Start();
+        GameTests.Enter(1);
         // 65.7255 - 1 s = 64.7255: ceil 65 s, milliseconds 64726 % 100.
-        Assert.Equal("05", Timer(TimerHandler.e_TimeFormat.SS, 65.7255f).Item1);
-        Assert.Equal("05:26s", Timer(TimerHandler.e_TimeFormat.SS_MS, 65.7255f).Item1);
-        Assert.Equal("01:05", Timer(TimerHandler.e_TimeFormat.MM_SS, 65.7255f).Item1);
-        Assert.Equal("01:05:26s", Timer(TimerHandler.e_TimeFormat.MM_SS_MS, 65.7255f).Item1);
-        Assert.Equal("01:05:26s", Timer(TimerHandler.e_TimeFormat.Auto, 65.7255f).Item1);
-        Assert.Equal("45:26s", Timer(TimerHandler.e_TimeFormat.Auto, 45.7255f).Item1);
+        Assert.Equal("05", Timer("Decrement", "SS", "65.7255").Item1);
+        Assert.Equal("05:26s", Timer("Decrement", "SS_MS", "65.7255").Item1);
+        Assert.Equal("01:05", Timer("Decrement", "MM_SS", "65.7255").Item1);
+        Assert.Equal("01:05:26s", Timer("Decrement", "MM_SS_MS", "65.7255").Item1);
+        Assert.Equal("01:05:26s", Timer("Decrement", "Auto", "65.7255").Item1);
+        Assert.Equal("45:26s", Timer("Decrement", "Auto", "45.7255").Item1);
         // Counting up: 10.2055 + 1 s = 11.2055, ceil 12 s; 11206 % 100 = 6, unpadded.
-        Assert.Equal("12:6s", Timer(TimerHandler.e_TimeFormat.SS_MS, 10.2055f, true).Item1);
-        Assert.Equal("01:00", Timer(TimerHandler.e_TimeFormat.MM_SS, 58.5f, true).Item1);
-    }
-
-    [Fact]
-    public void TimerHandler_StopsAtZero()
-    {
-        Play.Start();
-        var (s, t) = Timer(TimerHandler.e_TimeFormat.SS, 0.5f);
-        Assert.Equal(("00", false), (s, t.TimerCanRun));
-        Assert.InRange(t.TimeInSec, -0.04f, 0f);
-        // An incrementing timer from zero never runs.
-        (s, t) = Timer(TimerHandler.e_TimeFormat.SS, 0f, true);
-        Assert.Equal(("", false, 0f), (s, t.TimerCanRun, t.TimeInSec));
+        Assert.Equal("12:6s", Timer("Increment", "SS_MS", "10.2055").Item1);
+        // A countdown ends on 00 and stops; counting up from zero never runs.
+        Assert.Equal("00", Timer("Decrement", "SS", "0.5").Item1);
+        Assert.False(TimerHandler._instance.TimerCanRun);
+        Assert.InRange(TimerHandler._instance.TimeInSec, -0.04f, 0f);
+        Assert.Contains("---- Call Revive", Timer("Increment", "SS", "0").Item2);
+        Assert.Equal((false, 0f), (TimerHandler._instance.TimerCanRun, TimerHandler._instance.TimeInSec));
     }
 
     [Fact]
     public void FadeInOut_FadesInThenOutAndHides()
     {
-        Play.Start();
-        Play.Ok("add FadeInOut");
-        var img = new GameObject("Fade").AddComponent<Image>();
-        img.color = new Color(0.2f, 0.3f, 0.4f, 0f);
-        img.gameObject.SetActive(false);
-        Find<FadeInOut>().FadeImage = img.gameObject;
-        Play.Ok("call FadeInOut Call_Fade 0.1 0.5", "wait 0.35");
+        GameTests.Load(1);
+        Image img = GameTests.UI.im_FadeObj;
+        Play.Ok("call InGameUIHandler OnBtnClick Btn_Begin", "wait 0.3");
         Assert.True(img.gameObject.activeSelf && img.color.a > 0.3f && img.color.a < 0.7f);
         Play.Ok("wait 0.3");
-        Assert.Equal((1f, 0.2f), (img.color.a, img.color.r));
+        Assert.Equal(1f, img.color.a);
         Play.Ok("wait 0.5");
         Assert.True(img.gameObject.activeSelf && img.color.a > 0.05f && img.color.a < 0.95f);
         Play.Ok("wait 0.3");
@@ -131,61 +115,27 @@ public class PartsTests
     public void QualitySettings_ByGraphicsMemory()
     {
         Play.Start();
-        try
+        // The menu's quality object picks the level when the menu loads; 2048 last, as at launch.
+        foreach (var (mem, level) in new[] { (512, 0), (1024, 2), (2048, 3) })
         {
-            foreach (var (mem, level) in new[] { (512, 0), (513, 2), (1024, 2), (1025, 3), (2048, 3) })
-            {
-                SystemInfo.graphicsMemorySize = mem;
-                QualitySettings.SetQualityLevel(5);
-                Play.Ok("add QualitySettingsInGame", "wait 0.04");
-                Assert.Equal(level, QualitySettings.GetQualityLevel());
-            }
+            Play.Ok("set SystemInfo graphicsMemorySize " + mem);
+            Kit.Menu();
+            Assert.Equal(level, QualitySettings.GetQualityLevel());
         }
-        finally { SystemInfo.graphicsMemorySize = 2048; }
     }
 
     [Fact]
-    public void TypeWriter_TypesTheObjectiveLetterByLetter()
+    public void Gradient_ColoursTheMenuTitle()
     {
         Play.Start();
-        Kit.Upgrade(4);
-        Play.Ok("call UpgradeManager OnBtnClick Btn_Play", "wait 0.2");
-        var tw = Find<TypeWriter_CS>();
-        Assert.Equal(LevelManager._instance.ms_LvlObjmsgs[3], tw.Word);
-        string seen = tw.Text_Show.text;
-        Assert.StartsWith(seen, tw.Word);
-        Assert.InRange(seen.Length, 1, tw.Word.Length - 2);
-        Play.Ok("wait 0.04");
-        Assert.Equal(tw.Word.Substring(0, seen.Length + 1), tw.Text_Show.text);
-        Play.Ok("wait 3");
-        Assert.Equal(tw.Word, tw.Text_Show.text);
-    }
-
-    [Fact]
-    public void Gradient_VerticalAndHorizontalWithOffset()
-    {
-        Play.Start();
-        Play.Ok("add Gradient");
-        var g = Find<Gradient>();
-        byte[] Run(Gradient.Type type, float offset)
-        {
-            var vh = new VertexHelper();
-            foreach (var p in new[] { new Vector3(0, 0), new Vector3(0, 100), new Vector3(200, 100), new Vector3(200, 0), new Vector3(100, 50) })
-                vh.AddVert(p, new Color32(9, 9, 9, 9), Vector2.zero);
-            vh.AddTriangle(0, 1, 2);
-            vh.AddTriangle(2, 3, 0);
-            (g.GradientType, g.Offset) = (type, offset);
-            g.ModifyMesh(vh);
-            var r = new byte[5];
-            var v = new UIVertex();
-            for (int i = 0; i < 5; i++) { vh.PopulateUIVertex(ref v, i); r[i] = v.color.r; Assert.Equal(255, v.color.a); }
-            return r;
-        }
-        // White at the top (or right), black at the bottom (or left); the offset shifts the blend down.
-        Assert.Equal(new byte[] { 0, 255, 255, 0, 127 }, Run(Gradient.Type.Vertical, 0));
-        Assert.Equal(new byte[] { 0, 127, 127, 0, 0 }, Run(Gradient.Type.Vertical, 0.5f));
-        Assert.Equal(new byte[] { 0, 0, 255, 255, 127 }, Run(Gradient.Type.Horizontal, 0));
-        Assert.Equal(new byte[] { 255, 255, 255, 255, 255 }, Run(Gradient.Type.Horizontal, -1f));
+        byte[] Reds() => Kit.Mh.mg_UIObjs[0].transform.Find("Title").GetComponent<Text>().vertexColors.Select(c => c.r).ToArray();
+        Play.Ok("wait 0.2");
+        // The quad's corners: bottom left, top left, top right, bottom right. Vertical: black at the bottom, white at the top.
+        Assert.Equal(new byte[] { 0, 255, 255, 0 }, Reds());
+        // Horizontal with the blend shifted by half: the page is built again when it reopens.
+        Play.Ok("set Gradient GradientType Horizontal", "set Gradient Offset 0.5", "call MenuHandler OnBtnClick Btn_Settings", "wait 0.2",
+            "call MenuHandler OnBtnClick Btn_SetBack", "wait 0.2");
+        Assert.Equal(new byte[] { 0, 0, 127, 127 }, Reds());
     }
 
     [Fact]

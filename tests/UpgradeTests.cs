@@ -146,12 +146,13 @@ public class UpgradeTests
     public void WatchVideoPage_AfterALevel()
     {
         Play.Start();
-        Kit.Level(1);
-        Play.Ok("call InGameUIHandler OnBtnClick Btn_NextLevel", "wait 0.5");
+        GameTests.Enter(1);
+        foreach (int n in new[] { 1, 2, 3 }) GameTests.Shoot("Dino_" + n + "/Head");
+        Play.Ok("wait 4", "call InGameUIHandler OnBtnClick Btn_NextLevel", "wait 1.5");
         Assert.True(Kit.Mh.mg_LvlSel.activeInHierarchy && Kit.Mh.IsShowWatchToUnlockPage);
 
         // Both types tie at one gun: assault gun 2 is offered, paging and play hidden.
-        Assert.Contains("---- Watch Video Page", Play.Ok(Kit.LS + "Select_Level 3", "wait 0.5"));
+        Assert.Contains("---- Watch Video Page", Play.Ok(Kit.LS + "UnlockAllLvls", Kit.LS + "Select_Level 3", "wait 0.5"));
         Assert.True(Um.WatchVideoPageRef.gameObject.activeInHierarchy);
         Assert.Equal((2, 2), (StaticVariables.mi_Guntype, Um.mi_GunID));
         Assert.Equal("01000", Kit.On(Um.mg_AssaultGuns));
@@ -177,10 +178,11 @@ public class UpgradeTests
     public void UnlockAllUpgrades_HidesTheButtons()
     {
         Play.Start();
+        // The last sniper bought with coins: snipers alone all owned, only their unlock-all button goes.
+        Play.Ok("set StaticVariables strUnlockedSnipers 11110", "set StaticVariables mi_TotalCoins 8000");
         Kit.Upgrade(1, false);
-        // Snipers alone all owned: only their unlock-all button goes.
-        StaticVariables.strUnlockedSnipers = "11111";
-        Play.Ok("call UpgradeManager Check_BtnVisibility");
+        Play.Ok(Next, "wait 0.1", Next, "wait 0.1", Next, "wait 0.1", Next, "wait 0.2", Btn("Btn_Buy"));
+        Assert.Equal(("11111", 0), (StaticVariables.strUnlockedSnipers, StaticVariables.mi_TotalCoins));
         Assert.Equal("0110", Kit.On(Um.mg_BtnUnlockAllUpgrades[0], Um.mg_BtnUnlockAllUpgrades[1], Um.mg_BtnStoreUnlockUp, Um.mg_BtnNoads));
 
         Play.Ok("call UpgradeManager UnlockAllUpgrades");
