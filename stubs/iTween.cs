@@ -39,7 +39,7 @@ public class iTween : MonoBehaviour
         Launch(target, args, Kind.Scale);
     }
 
-    /// <summary>Puts the object at once at "position" (or absolute world "x"/"y"/"z") and tweens it back to where it was.</summary>
+    /// <summary>Puts the object at once at the absolute world "x"/"y"/"z" given and tweens it back to where it was.</summary>
     public static void MoveFrom(GameObject target, Hashtable args)
     {
         iTween t = Launch(target, args, Kind.Move);
@@ -48,18 +48,18 @@ public class iTween : MonoBehaviour
         foreach (iTween o in target.GetComponents<iTween>())
             if (o != t && o.state == 1 && o.kind == Kind.Move)
                 home = o.b;
-        t.a = V(t.args, "position", home);
+        t.a = V(t.args, home);
         t.b = home;
         target.transform.position = t.a;
     }
 
-    /// <summary>Moves the world position by "amount" (or "x"/"y"/"z") from where it is when the tween starts.</summary>
+    /// <summary>Moves the world position by "x"/"y"/"z" from where it is when the tween starts.</summary>
     public static void MoveAdd(GameObject target, Hashtable args)
     {
         Launch(target, args, Kind.Move).add = true;
     }
 
-    /// <summary>Shakes the scale by "amount" (or "x"/"y"/"z") and ends on the original scale.</summary>
+    /// <summary>Shakes the scale by "x"/"y"/"z" and ends on the original scale.</summary>
     public static void PunchScale(GameObject target, Hashtable args)
     {
         Launch(target, args, Kind.Punch);
@@ -80,11 +80,8 @@ public class iTween : MonoBehaviour
         t.args = new Hashtable(args, StringComparer.OrdinalIgnoreCase);
         t.time = F(t.args, "time", 1f);
         t.delay = F(t.args, "delay", 0f);
-        object e = t.args["easetype"];
-        if (e is EaseType et)
+        if (t.args["easetype"] is EaseType et)
             t.ease = et;
-        else if (e is string s)
-            Enum.TryParse(s, true, out t.ease);
         return t;
     }
 
@@ -123,11 +120,11 @@ public class iTween : MonoBehaviour
             o.Kill();
         }
         if (kind == Kind.Scale)
-            b = V(args, "scale", a);
+            b = V(args, args["scale"] is Vector3 s ? s : a);
         else if (kind == Kind.Punch)
-            b = V(args, "amount", Vector3.zero);
+            b = V(args, Vector3.zero);
         else if (add)
-            b = a + V(args, "amount", Vector3.zero);
+            b = a + V(args, Vector3.zero);
     }
 
     void Apply(float p)
@@ -189,11 +186,9 @@ public class iTween : MonoBehaviour
         return o == null ? d : Convert.ToSingle(o);
     }
 
-    // A Vector3 under key (or v), with any "x"/"y"/"z" given replacing that axis.
-    static Vector3 V(Hashtable h, string key, Vector3 v)
+    // v with any "x"/"y"/"z" given replacing that axis.
+    static Vector3 V(Hashtable h, Vector3 v)
     {
-        if (h[key] is Vector3 k)
-            v = k;
         if (h.Contains("x")) v.x = F(h, "x", 0f);
         if (h.Contains("y")) v.y = F(h, "y", 0f);
         if (h.Contains("z")) v.z = F(h, "z", 0f);

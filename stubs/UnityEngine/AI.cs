@@ -4,11 +4,9 @@ namespace UnityEngine.AI
     public class NavMeshAgent : Behaviour
     {
         public float speed = 3.5f;
-        public bool isStopped;
         Vector3 m_Destination;
         bool m_HasPath;
 
-        public Vector3 destination { get { return m_Destination; } set { SetDestination(value); } }
         public float remainingDistance { get { return m_HasPath ? Vector3.Distance(transform.position, m_Destination) : 0f; } }
 
         public bool SetDestination(Vector3 target)
@@ -21,7 +19,7 @@ namespace UnityEngine.AI
         /// <summary>Moves straight toward the destination at speed, facing the way it walks.</summary>
         protected internal override void EngineUpdate()
         {
-            if (!m_HasPath || isStopped) return;
+            if (!m_HasPath) return;
             Vector3 pos = transform.position, to = m_Destination - pos;
             float step = speed * Time.deltaTime;
             if (step <= 0f || to.sqrMagnitude == 0f) return;
@@ -33,9 +31,7 @@ namespace UnityEngine.AI
 
     public struct NavMeshHit
     {
-        public Vector3 position, normal;
-        public float distance;
-        public bool hit;
+        public Vector3 position;
     }
 
     public static class NavMesh
@@ -45,7 +41,7 @@ namespace UnityEngine.AI
         /// <summary>The whole ground, flat at height 0, is walkable: the hit is the point below or above the source.</summary>
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask)
         {
-            hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0f, sourcePosition.z), normal = Vector3.up, hit = true };
+            hit = new NavMeshHit { position = new Vector3(sourcePosition.x, 0f, sourcePosition.z) };
             return true;
         }
     }

@@ -51,21 +51,14 @@ namespace UnityEngine
     {
         internal bool m_Awoken, m_Started, m_EnableCalled;
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine, null); }
+        public Coroutine StartCoroutine(IEnumerator routine) { return EngineHost.StartRoutine(this, routine); }
         public Coroutine StartCoroutine(string methodName, object value = null)
         {
             var routine = EngineHost.Invoke(this, methodName, value) as IEnumerator;
-            return routine == null ? null : EngineHost.StartRoutine(this, routine, methodName);
+            return routine == null ? null : EngineHost.StartRoutine(this, routine);
         }
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.m_Stopped = true; }
-        public void StopCoroutine(IEnumerator routine) { EngineHost.StopRoutines(this, r => r.m_Stack.Count > 0 && r.m_Stack.ToArray()[r.m_Stack.Count - 1] == routine); }
-        public void StopCoroutine(string methodName) { EngineHost.StopRoutines(this, r => r.m_Method == methodName); }
 
-        public void Invoke(string methodName, float time) { EngineHost.s_Invokes.Add(new EngineHost.PendingInvoke { m_Owner = this, m_Method = methodName, m_Due = Time.timeAsDouble + time, m_Repeat = -1 }); }
-        public void CancelInvoke() { EngineHost.s_Invokes.RemoveAll(i => i.m_Owner == this); }
-        public void CancelInvoke(string methodName) { EngineHost.s_Invokes.RemoveAll(i => i.m_Owner == this && i.m_Method == methodName); }
-
-        public static void print(object message) { Debug.Log(message); }
+        public void Invoke(string methodName, float time) { EngineHost.s_Invokes.Add(new EngineHost.PendingInvoke { m_Owner = this, m_Method = methodName, m_Due = Time.timeAsDouble + time }); }
     }
 
     public class YieldInstruction { }
@@ -73,12 +66,11 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour m_Owner;
-        internal string m_Method;
-        internal readonly System.Collections.Generic.Stack<IEnumerator> m_Stack = new System.Collections.Generic.Stack<IEnumerator>();
+        internal IEnumerator m_Routine;
         internal object m_Wait;
         internal int m_WaitFrame;
         internal double m_ResumeAt;
-        internal bool m_Done, m_Stopped;
+        internal bool m_Stopped;
     }
 
     public sealed class WaitForSeconds : YieldInstruction
@@ -87,34 +79,14 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
 
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-    public abstract class CustomYieldInstruction : IEnumerator
-    {
-        public abstract bool keepWaiting { get; }
-        public object Current { get { return null; } }
-        public bool MoveNext() { return keepWaiting; }
-        public void Reset() { }
-    }
-
-    public class WaitForSecondsRealtime : CustomYieldInstruction
-    {
-        readonly float m_Until;
-        public WaitForSecondsRealtime(float time) { m_Until = Time.unscaledTime + time; }
-        public override bool keepWaiting { get { return Time.unscaledTime < m_Until; } }
-    }
-
     public static class Time
     {
-        internal static double s_Time, s_Unscaled;
+        internal static double s_Time;
         static float s_TimeScale = 1f;
 
         public static float timeScale { get { return s_TimeScale; } set { s_TimeScale = Mathf.Max(0f, value); } }
         public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
-        public static float time { get { return (float)s_Time; } }
         public static double timeAsDouble { get { return s_Time; } }
-        public static float unscaledTime { get { return (float)s_Unscaled; } }
     }
 
     public static class Resources

@@ -9,7 +9,7 @@ namespace UnityEngine
 {
     public static class EngineHost
     {
-        internal class PendingInvoke { internal MonoBehaviour m_Owner; internal string m_Method; internal double m_Due; internal float m_Repeat; }
+        internal class PendingInvoke { internal MonoBehaviour m_Owner; internal string m_Method; internal double m_Due; }
 
         internal static readonly List<GameObject> s_Roots = new List<GameObject>();
         internal static readonly List<PendingInvoke> s_Invokes = new List<PendingInvoke>();
@@ -43,7 +43,7 @@ namespace UnityEngine
             s_Routines.Clear();
             s_Destroys.Clear();
             s_PendingScene = null;
-            Time.s_Time = Time.s_Unscaled = 0;
+            Time.s_Time = 0;
             Time.timeScale = 1f;
             Frame = 0;
             SceneName = "";
@@ -70,17 +70,15 @@ namespace UnityEngine
         public static void Step(float dt)
         {
             Frame++;
-            Time.unscaledDeltaTime = dt;
             Time.deltaTime = dt * Time.timeScale;
             Time.s_Time += Time.deltaTime;
-            Time.s_Unscaled += dt;
 
             List<Component> live = LiveComponents();
             foreach (Component c in live)
                 if (c is MonoBehaviour mb && mb.m_EnableCalled && !mb.m_Started && !mb.m_Destroyed)
                 {
                     mb.m_Started = true;
-                    if (Invoke(mb, "Start", null) is IEnumerator routine) StartRoutine(mb, routine, "Start");
+                    if (Invoke(mb, "Start", null) is IEnumerator routine) StartRoutine(mb, routine);
                 }
             Physics.Simulate(live);
             Message(live, "Update");
@@ -158,7 +156,7 @@ namespace UnityEngine
 
         internal static void Sleep(MonoBehaviour mb, bool stopRoutines)
         {
-            if (stopRoutines) StopRoutines(mb, r => true);
+            if (stopRoutines) StopRoutines(mb);
             if (!mb.m_EnableCalled) return;
             mb.m_EnableCalled = false;
             Invoke(mb, "OnDisable", null);
@@ -266,8 +264,8 @@ namespace UnityEngine
             foreach (PendingInvoke i in s_Invokes.ToArray())
             {
                 if (i.m_Due > Time.s_Time || !s_Invokes.Contains(i)) continue;
-                if (i.m_Repeat > 0) i.m_Due += i.m_Repeat; else s_Invokes.Remove(i);
-                if (i.m_Owner.m_Destroyed) { s_Invokes.Remove(i); continue; }
+                s_Invokes.Remove(i);
+                if (i.m_Owner.m_Destroyed) continue;
                 if (!Call(i.m_Owner, i.m_Method, null))
                     Debug.LogError("Trying to Invoke method: " + i.m_Owner.GetType().Name + "." + i.m_Method + " couldn't be called.");
             }
@@ -275,48 +273,38 @@ namespace UnityEngine
 
         // ---------- coroutines ----------
 
-        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine, string method)
+        internal static Coroutine StartRoutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine { m_Owner = owner, m_Method = method };
-            co.m_Stack.Push(routine);
+            var co = new Coroutine { m_Owner = owner, m_Routine = routine };
             s_Routines.Add(co);
             Advance(co);
             return co;
         }
 
-        internal static void StopRoutines(MonoBehaviour owner, Predicate<Coroutine> which)
+        internal static void StopRoutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in s_Routines)
-                if (co.m_Owner == owner && which(co)) co.m_Stopped = true;
+                if (co.m_Owner == owner) co.m_Stopped = true;
         }
 
         static void Advance(Coroutine co)
         {
-            while (!co.m_Stopped)
+            bool more;
+            try { more = co.m_Routine.MoveNext(); }
+            catch (Exception e) { LogException(e); co.m_Stopped = true; more = false; }
+            if (more)
             {
-                IEnumerator top = co.m_Stack.Peek();
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e) { LogException(e); co.m_Stopped = true; break; }
-                if (!more)
-                {
-                    co.m_Stack.Pop();
-                    if (co.m_Stack.Count == 0) { co.m_Done = true; break; }
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator nested) { co.m_Stack.Push(nested); continue; }
+                object y = co.m_Routine.Current;
                 co.m_Wait = y;
                 co.m_WaitFrame = Frame;
                 if (y is WaitForSeconds w) co.m_ResumeAt = Time.s_Time + w.m_Seconds;
-                break;
             }
-            if (co.m_Done || co.m_Stopped) s_Routines.Remove(co);
+            if (!more || co.m_Stopped) s_Routines.Remove(co);
         }
 
         static void RunRoutines()
@@ -326,14 +314,13 @@ namespace UnityEngine
                 if (co.m_Stopped || co.m_Owner.m_Destroyed) { s_Routines.Remove(co); co.m_Stopped = true; continue; }
                 if (co.m_WaitFrame >= Frame) continue;
                 if (co.m_Wait is WaitForSeconds && co.m_ResumeAt > Time.s_Time) continue;
-                if (co.m_Wait is Coroutine inner && !inner.m_Done && !inner.m_Stopped) continue;
                 Advance(co);
             }
         }
 
         // ---------- Instantiate ----------
 
-        internal static Object Clone(Object original, Vector3? position, Quaternion? rotation, Transform parent)
+        internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject source = original as GameObject ?? ((Component)original).gameObject;
@@ -344,11 +331,10 @@ namespace UnityEngine
             foreach (var pair in map)
                 if (pair.Key is Component from && !(from is Transform))
                     CopyFields(from, pair.Value, from.GetType(), map);
-            if (position.HasValue) copy.transform.position = position.Value;
-            if (rotation.HasValue) copy.transform.rotation = rotation.Value;
-            if (parent != null) copy.transform.SetParent(parent, false);
+            copy.transform.position = position;
+            copy.transform.rotation = rotation;
             copy.m_Asset = false;
-            if (parent == null && copy.activeInHierarchy) Propagate(copy, true);
+            if (copy.activeInHierarchy) Propagate(copy, true);
             return (Object)map[original];
         }
 

@@ -26,16 +26,11 @@ namespace UnityEngine
         {
             return values.TryGetValue(key, out object v) && v is int i ? i : defaultValue;
         }
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            return values.TryGetValue(key, out object v) && v is float f ? f : defaultValue;
-        }
         public static string GetString(string key, string defaultValue = "")
         {
             return values.TryGetValue(key, out object v) && v is string s ? s : defaultValue;
         }
         public static void SetInt(string key, int value) { values[key] = value; }
-        public static void SetFloat(string key, float value) { values[key] = value; }
         public static void SetString(string key, string value) { values[key] = value ?? ""; }
         public static void DeleteAll() { values.Clear(); }
     }
@@ -82,13 +77,12 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Keeps its integer parameters; plays no animation (the host drives the attack clip's event).</summary>
+    /// <summary>Plays no animation (the host drives the attack clip's event).</summary>
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, int> m_Integers = new Dictionary<string, int>();
         public float speed = 1f;
 
-        public void SetInteger(string name, int value) { m_Integers[name] = value; }
+        public void SetInteger(string name, int value) { }
     }
 
     public class Sprite : Object
@@ -101,7 +95,6 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public bool enabled = true;
         public Material material;
     }
 
@@ -117,7 +110,6 @@ namespace UnityEngine
     /// <summary>Shape only: it neither moves nor collides.</summary>
     public class CharacterController : Component
     {
-        public bool enabled = true;
         public float height = 2f;
     }
 }

@@ -12,7 +12,6 @@ namespace UnityEngine
         public Vector3 extents { get { return size * 0.5f; } }
         public Vector3 min { get { return center - extents; } }
         public Vector3 max { get { return center + extents; } }
-        public bool Contains(Vector3 p) { Vector3 a = min, b = max; return p.x >= a.x && p.x <= b.x && p.y >= a.y && p.y <= b.y && p.z >= a.z && p.z <= b.z; }
         public bool Intersects(Bounds o)
         {
             Vector3 a = min, b = max, c = o.min, d = o.max;
@@ -40,7 +39,6 @@ namespace UnityEngine
         public bool enabled = true;
         public bool isTrigger;
         public abstract Bounds bounds { get; }
-        public Rigidbody attachedRigidbody { get { return GetComponentInParent<Rigidbody>(); } }
         internal abstract bool Cast(Ray ray, out float distance, out Vector3 normal);
     }
 
@@ -102,23 +100,13 @@ namespace UnityEngine
 
     public class Rigidbody : Component
     {
-        public bool useGravity = true;
-        public bool isKinematic;
         public Vector3 velocity;
 
         protected internal override void EngineUpdate()
         {
-            if (isKinematic) return;
-            if (useGravity) velocity += Physics.gravity * Time.deltaTime;
+            velocity += Physics.gravity * Time.deltaTime;
             transform.position += velocity * Time.deltaTime;
         }
-    }
-
-    public struct LayerMask
-    {
-        public int value;
-        public static implicit operator int(LayerMask m) { return m.value; }
-        public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
     }
 
     public static class Physics
@@ -129,10 +117,6 @@ namespace UnityEngine
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
         {
             return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
-        }
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = Mathf.Infinity, int layerMask = DefaultRaycastLayers)
-        {
-            return Raycast(new Ray(origin, direction), out RaycastHit _, maxDistance, layerMask);
         }
 
         /// <summary>The nearest enabled collider of an active object that the ray meets within maxDistance.</summary>

@@ -1,11 +1,9 @@
-// Stand-in for the Unity engine: UnityEngine.Random, backed by a System.Random (InitState reseeds it).
+// Stand-in for the Unity engine: UnityEngine.Random, backed by a System.Random.
 namespace UnityEngine
 {
     public static class Random
     {
         static System.Random rng = new System.Random();
-
-        public static void InitState(int seed) { rng = new System.Random(seed); }
 
         /// <summary>min inclusive, max exclusive; min when the range is empty.</summary>
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }

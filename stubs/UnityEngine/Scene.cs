@@ -3,8 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
-
     public struct Scene
     {
         public string name { get; internal set; }
@@ -12,7 +10,7 @@ namespace UnityEngine.SceneManagement
 
     public static class SceneManager
     {
-        public static void LoadScene(string sceneName, LoadSceneMode mode = LoadSceneMode.Single) { EngineHost.RequestScene(sceneName); }
+        public static void LoadScene(string sceneName) { EngineHost.RequestScene(sceneName); }
         public static Scene GetActiveScene() { return new Scene { name = EngineHost.SceneName }; }
     }
 }

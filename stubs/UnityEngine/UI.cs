@@ -7,7 +7,6 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public Color color = Color.white;
-        public Material material;
         /// <summary>The mesh's vertex colours after the mesh effects, from the last time the graphic became active.</summary>
         public Color32[] vertexColors;
 
@@ -55,7 +54,6 @@ namespace UnityEngine.UI
     public class Scrollbar : UIBehaviour
     {
         float m_Value;
-        public float size = 0.2f;
 
         /// <summary>Clamped to 0..1 as in Unity.</summary>
         public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
@@ -66,7 +64,6 @@ namespace UnityEngine.UI
         public RectTransform content;
         public bool vertical = true;
         public Scrollbar horizontalScrollbar;
-        public Vector2 normalizedPosition;
     }
 
     public class GraphicRaycaster : UIBehaviour { }
