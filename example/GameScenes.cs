@@ -67,7 +67,7 @@ public static class GameScenes
         die.AddComponent<ParticleSystem>();
 
         // ---- UI: one canvas, the panels are PageAnimHandler objects with a TweenHandler child holding their content ----
-        var canvas = Build.Obj<Canvas>("Canvas_InGame", root).gameObject;
+        var canvas = Build.Obj("Canvas_InGame", root);
         var ui = canvas.AddComponent<InGameUIHandler>();
         gm.mg_CanvasInGame = canvas;
         gm._Raycaster = canvas.AddComponent<GraphicRaycaster>();

@@ -111,8 +111,6 @@ public static class MenuScenes
         GameObject own = onUpgrade ? O("MenuHandler", root) : null;
         GameObject menu = O("MenuObj", root, !onUpgrade), up = O("UpgradeObj", root, onUpgrade);
         var mh = (own ?? menu).AddComponent<MenuHandler>();
-        menu.AddComponent<Canvas>();
-        up.AddComponent<Canvas>();
 
         // Pages: 0 main menu, 1 settings, 2 store.
         GameObject main = Page("MainMenu", menu);
@@ -134,14 +132,12 @@ public static class MenuScenes
         // Level selection: 20 buttons (child 2 number, 3 lock, 6 image, 7 LevelDetails tile) and one mission panel.
         GameObject lvl = O("LevelSel", menu, false);
         var ls = lvl.AddComponent<LevelSelectionHandler>();
-        var scroll = lvl.AddComponent<ScrollRect>();
         var content = new GameObject("Content", typeof(RectTransform));
         content.transform.SetParent(lvl.transform, false);
-        ls._scrRect = scroll;
+        ls._scrRect = lvl.AddComponent<ScrollRect>();
         ls._content = content.transform;
-        ls._contentRect = scroll.content = (RectTransform)content.transform;
-        ls._horzBar = scroll.horizontalScrollbar = Build.Obj<Scrollbar>("Scrollbar", lvl);
-        scroll.vertical = false;
+        ls._contentRect = (RectTransform)content.transform;
+        ls._horzBar = Build.Obj<Scrollbar>("Scrollbar", lvl);
         GameObject panel = Img("MissionPanel", lvl).gameObject;
         panel.AddComponent<CanvasGroup>().alpha = 0;
         Text[] texts = new[] { "Mission", "FireRate", "Difficulty", "Rewards" }.Select(n => Txt(n, panel, "")).ToArray();

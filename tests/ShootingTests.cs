@@ -76,7 +76,7 @@ public class ShootingTests
         foreach (var d in dinos)
         {
             var w = d.mg_Wkpts.First(x => x.activeSelf);
-            heart += w.CompareTag("Heart") ? 1 : 0;
+            heart += w.tag == "Heart" ? 1 : 0;
             Shoot(d.name + "/" + w.name);
             Assert.Equal(DinoBehaviourHandler.e_DinoState.Died, d.m_DinoState);
         }

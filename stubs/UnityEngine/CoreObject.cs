@@ -84,7 +84,6 @@ namespace UnityEngine
                 return p == null ? !m_Asset : p.gameObject.activeInHierarchy;
             }
         }
-        public bool CompareTag(string t) { return tag == t; }
 
         public void SetActive(bool value)
         {

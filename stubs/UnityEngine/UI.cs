@@ -14,8 +14,8 @@ namespace UnityEngine.UI
         protected virtual void OnEnable()
         {
             var vh = new VertexHelper();
-            foreach (Vector3 corner in new[] { new Vector3(-50f, -50f), new Vector3(-50f, 50f), new Vector3(50f, 50f), new Vector3(50f, -50f) })
-                vh.AddVert(corner, color, Vector2.zero);
+            foreach (Vector3 corner in new[] { new Vector3(-50f, -50f, 0f), new Vector3(-50f, 50f, 0f), new Vector3(50f, 50f, 0f), new Vector3(50f, -50f, 0f) })
+                vh.AddVert(new UIVertex { position = corner, color = color });
             vh.AddTriangle(0, 1, 2);
             vh.AddTriangle(2, 3, 0);
             foreach (BaseMeshEffect effect in GetComponents<BaseMeshEffect>())
@@ -59,34 +59,20 @@ namespace UnityEngine.UI
         public float value { get { return m_Value; } set { m_Value = Mathf.Clamp01(value); } }
     }
 
-    public class ScrollRect : UIBehaviour
-    {
-        public RectTransform content;
-        public bool vertical = true;
-        public Scrollbar horizontalScrollbar;
-    }
+    public class ScrollRect : UIBehaviour { }
 
     public class GraphicRaycaster : UIBehaviour { }
 
     /// <summary>A mesh modifier of the Graphic on the same object.</summary>
     public abstract class BaseMeshEffect : UIBehaviour
     {
-        protected Graphic graphic { get { return GetComponent<Graphic>(); } }
-
         public abstract void ModifyMesh(VertexHelper vh);
     }
 
     public struct UIVertex
     {
         public Vector3 position;
-        public Vector3 normal;
         public Color32 color;
-        public Vector2 uv0;
-
-        public static UIVertex simpleVert
-        {
-            get { return new UIVertex { normal = Vector3.back, color = new Color32(255, 255, 255, 255) }; }
-        }
     }
 
     /// <summary>Indexed vertices and triangles of one UI mesh.</summary>
@@ -98,14 +84,6 @@ namespace UnityEngine.UI
         public int currentVertCount { get { return verts.Count; } }
 
         public void AddVert(UIVertex v) { verts.Add(v); }
-        public void AddVert(Vector3 position, Color32 color, Vector2 uv0)
-        {
-            UIVertex v = UIVertex.simpleVert;
-            v.position = position;
-            v.color = color;
-            v.uv0 = uv0;
-            verts.Add(v);
-        }
         public void AddTriangle(int idx0, int idx1, int idx2) { indices.Add(idx0); indices.Add(idx1); indices.Add(idx2); }
 
         public void PopulateUIVertex(ref UIVertex vertex, int i) { vertex = verts[i]; }
@@ -127,9 +105,5 @@ namespace UnityEngine
     public sealed class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-    }
-
-    public sealed class Canvas : Behaviour
-    {
     }
 }
