@@ -106,8 +106,7 @@ public class PartsTests
         float y = r.transform.eulerAngles.y;
         Play.Ok("wait 1");
         Assert.Equal((y + 30f) % 360f, r.transform.eulerAngles.y, 2);
-        r.RoteationSpeed = -90;
-        Play.Ok("wait 0.5");
+        Play.Ok("set RotateObject RoteationSpeed -90", "wait 0.5");
         Assert.Equal((y - 15f + 360f) % 360f, r.transform.eulerAngles.y, 2);
     }
 
