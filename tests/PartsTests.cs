@@ -63,7 +63,8 @@ public class PartsTests
         Play.Ok("call InGameUIHandler OnBtnClick Btn_Begin", "wait 0.3");
         Assert.True(img.gameObject.activeSelf && img.color.a > 0.3f && img.color.a < 0.7f);
         Play.Ok("wait 0.3");
-        Assert.Equal(1f, img.color.a);
+        // Only alpha changes: the fade image keeps its clear colour's black.
+        Assert.Equal((1f, 0f), (img.color.a, img.color.r));
         Play.Ok("wait 0.5");
         Assert.True(img.gameObject.activeSelf && img.color.a > 0.05f && img.color.a < 0.95f);
         Play.Ok("wait 0.3");
