@@ -68,20 +68,19 @@ public class LevelDetails : MonoBehaviour
 				MenuHandler._instance.animators[i].enabled = false;
 			}
 			this.gameObject.GetComponent<Animator>().enabled = true;
+			// The gun type follows the selected level, so a locked tile changes neither.
+			if(StaticVariables._iSniperLevels.Contains(mi_LevelNum))
+			{
+				StaticVariables.mi_Guntype = 1;
+			}
+			if(StaticVariables._iAssaultLevels.Contains(mi_LevelNum))
+			{
+				StaticVariables.mi_Guntype = 2;
+			}
 		}
 		else
 		{
 			Debug.Log("---- Call Inapp");
-		}
-		// The gun type is set even for a locked tile, which changes mi_Guntype without changing
-		// the current level.
-		if(StaticVariables._iSniperLevels.Contains(mi_LevelNum))
-		{
-			StaticVariables.mi_Guntype = 1;
-		}
-		if(StaticVariables._iAssaultLevels.Contains(mi_LevelNum))
-		{
-			StaticVariables.mi_Guntype = 2;
 		}
 	}
 

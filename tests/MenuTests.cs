@@ -180,8 +180,9 @@ public class MenuTests
         Assert.Equal((true, false, 3, 1), (Tile(3).GetComponent<Animator>().enabled, Tile(4).GetComponent<Animator>().enabled,
             StaticVariables.mi_CurrentLevel, StaticVariables.mi_Guntype));
 
+        // A locked assault tile changes neither the level nor the gun type.
         Assert.Contains("---- Call Inapp", Play.Ok("call LevelDetails@Level_9/Tile SelectLevel"));
-        Assert.Equal(("Mission 3", 3), (Panel(0).text, StaticVariables.mi_CurrentLevel));
+        Assert.Equal(("Mission 3", 3, 1), (Panel(0).text, StaticVariables.mi_CurrentLevel, StaticVariables.mi_Guntype));
 
         Play.Ok(Kit.LS + "UnlockAllLvls", "call LevelDetails@Level_9/Tile SelectLevel");
         Assert.Equal(("Mission 9", "Medium", Color.yellow), (Panel(0).text, Panel(2).text, Panel(2).color));
