@@ -60,18 +60,17 @@ public class TimerHandler : MonoBehaviour
 
     public void TimerInc()
     {
-        // Runs only while TimeInSec is above zero, so an incrementing timer must start with a
-        // positive value. At zero it stops at once and clears TimerCanRun.
-        if (TimeInSec > 0 && TimerCanRun)
+        // Counts up from zero or more. A negative TimeInSec stops it and clears TimerCanRun.
+        if (TimeInSec >= 0 && TimerCanRun)
         {
             TimeInSec += Time.deltaTime;
             // Whole seconds are rounded up. For example, 61.2 s becomes 62, giving min 1 and Sec
             // 2.
             min = Mathf.CeilToInt(TimeInSec) / 60;
             Sec = Mathf.CeilToInt(TimeInSec) % 60;
-            // MilliSec is milliseconds modulo 100, so it ranges from 0 to 99. For example, 61.234
-            // s gives 61234 % 100 = 34.
-            MilliSec = Mathf.CeilToInt(TimeInSec * 1000) % 100;
+            // MilliSec holds the hundredths, from 0 to 99. For example, 61.234 s gives 6124 % 100 =
+            // 24.
+            MilliSec = Mathf.CeilToInt(TimeInSec * 100) % 100;
             Update_TimeText();
         }
         else if (TimerCanRun)
@@ -90,7 +89,7 @@ public class TimerHandler : MonoBehaviour
             TimeInSec -= Time.deltaTime;
             min = Mathf.CeilToInt(TimeInSec) / 60;
             Sec = Mathf.CeilToInt(TimeInSec) % 60;
-            MilliSec = Mathf.CeilToInt(TimeInSec * 1000) % 100;
+            MilliSec = Mathf.CeilToInt(Mathf.Max(TimeInSec, 0) * 100) % 100;
             Update_TimeText();
         }
         else if (TimerCanRun)

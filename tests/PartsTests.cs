@@ -38,21 +38,22 @@ public class PartsTests
     public void TimerHandler_FormatsCountsAndStops()
     {
         GameTests.Enter(1);
-        // 65.7255 - 1 s = 64.7255: ceil 65 s, milliseconds 64726 % 100.
+        // 65.7255 - 1 s = 64.7255: ceil 65 s, hundredths 6473 % 100.
         Assert.Equal("05", Timer("Decrement", "SS", "65.7255").Item1);
-        Assert.Equal("05:26s", Timer("Decrement", "SS_MS", "65.7255").Item1);
+        Assert.Equal("05:73s", Timer("Decrement", "SS_MS", "65.7255").Item1);
         Assert.Equal("01:05", Timer("Decrement", "MM_SS", "65.7255").Item1);
-        Assert.Equal("01:05:26s", Timer("Decrement", "MM_SS_MS", "65.7255").Item1);
-        Assert.Equal("01:05:26s", Timer("Decrement", "Auto", "65.7255").Item1);
-        Assert.Equal("45:26s", Timer("Decrement", "Auto", "45.7255").Item1);
-        // Counting up: 10.2055 + 1 s = 11.2055, ceil 12 s; 11206 % 100 = 6, unpadded.
-        Assert.Equal("12:6s", Timer("Increment", "SS_MS", "10.2055").Item1);
-        // A countdown ends on 00 and stops; counting up from zero never runs.
-        Assert.Equal("00", Timer("Decrement", "SS", "0.5").Item1);
+        Assert.Equal("01:05:73s", Timer("Decrement", "MM_SS_MS", "65.7255").Item1);
+        Assert.Equal("01:05:73s", Timer("Decrement", "Auto", "65.7255").Item1);
+        Assert.Equal("45:73s", Timer("Decrement", "Auto", "45.7255").Item1);
+        // Counting up: 10.2155 + 1 s = 11.2155, ceil 12 s; 1122 % 100 = 22.
+        Assert.Equal("12:22s", Timer("Increment", "SS_MS", "10.2155").Item1);
+        // A countdown ends on 00:0 and stops; counting up from zero runs.
+        Assert.Equal("00:0s", Timer("Decrement", "SS_MS", "0.5").Item1);
         Assert.False(TimerHandler._instance.TimerCanRun);
         Assert.InRange(TimerHandler._instance.TimeInSec, -0.04f, 0f);
-        Assert.Contains("---- Call Revive", Timer("Increment", "SS", "0").Item2);
-        Assert.Equal((false, 0f), (TimerHandler._instance.TimerCanRun, TimerHandler._instance.TimeInSec));
+        Assert.DoesNotContain("---- Call Revive", Timer("Increment", "SS", "0").Item2);
+        Assert.True(TimerHandler._instance.TimerCanRun);
+        Assert.Equal(1f, TimerHandler._instance.TimeInSec, 2);
     }
 
     [Fact]
