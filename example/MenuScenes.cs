@@ -75,17 +75,15 @@ public static class MenuScenes
         return new[] { store, packs, tabStore, tabPacks }.Concat(items).ToArray();
     }
 
-    /// <summary>Sound_Manager (one child AudioSource per sound) and AdManager, kept across scenes, built once.</summary>
+    /// <summary>Sound_Manager (one child AudioSource per sound), a scene object of each menu scene that keeps itself
+    /// across scenes, and AdManager, kept across scenes, built once.</summary>
     public static void Keepers()
     {
-        if (Sound_Manager._instance == null)
-        {
-            GameObject go = Root("Sound_Manager");
-            var sm = go.AddComponent<Sound_Manager>();
-            foreach (FieldInfo f in typeof(Sound_Manager).GetFields().Where(f => f.FieldType == typeof(AudioSource)))
-                f.SetValue(sm, Build.Obj<AudioSource>(f.Name, go));
-            go.SetActive(true);
-        }
+        GameObject sound = Root("Sound_Manager");
+        var sm = sound.AddComponent<Sound_Manager>();
+        foreach (FieldInfo f in typeof(Sound_Manager).GetFields().Where(f => f.FieldType == typeof(AudioSource)))
+            f.SetValue(sm, Build.Obj<AudioSource>(f.Name, sound));
+        sound.SetActive(true);
         if (AdManager.instance == null)
         {
             GameObject go = Root("AdManager");

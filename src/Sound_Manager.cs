@@ -27,14 +27,19 @@ public class Sound_Manager : MonoBehaviour
     public List<AudioSource> mlist_Sounds;
 
     /// <summary>
-    /// Only the first instance is stored in _instance, but every instance is marked
-    /// DontDestroyOnLoad and fills its own list.
+    /// Only the first instance is kept across scenes; a later copy, from a reloaded scene,
+    /// destroys itself.
     /// </summary>
     void Awake()
     {
         if (_instance == null)
         {
             _instance = this;
+        }
+        else
+        {
+            Destroy(gameObject);
+            return;
         }
         DontDestroyOnLoad(this);
 

@@ -24,6 +24,9 @@ public class PartsTests
         StaticVariables.iSoundStatus = -1;
         Play.Ok("call Sound_Manager ChangeSoundState");
         Assert.Equal((1, 1f), (StaticVariables.iSoundStatus, AudioListener.volume));
+        // The menu scene holds a sound manager; loading it again keeps the first one only.
+        Kit.Menu();
+        Assert.Same(sm, Assert.Single(Object.FindObjectsOfType<Sound_Manager>()));
     }
 
     /// <summary>The level's timer, given a type, a format and a start through `set`, after 1 s: the text, and what was printed.</summary>
