@@ -322,7 +322,8 @@ public static class GameScenes
         h.mf_HealthVal = 100f;
         h.mf_WalkSpeed = 2f;
         h.mf_RunSpeed = 6f;
-        h.mf_DistoAttack = 12f;
+        // A herd attacker stops within 3 units of the herd's centre, inside its trigger.
+        h.mf_DistoAttack = kind == 'o' ? 3f : 12f;
         h.obj_HitBloodProjector = s_Projector;
         h.BloodPart = s_Blood;
         h.mat_Normal = normal;

@@ -82,6 +82,7 @@ public class DinoBehaviourHandler : MonoBehaviour
 
 	//Use-based States
 	bool isAttack;
+	bool isSlowMotion;
 
 	void Start()
 	{
@@ -187,7 +188,7 @@ public class DinoBehaviourHandler : MonoBehaviour
 			if (m_Agent.remainingDistance > mf_DistoAttack) {
 				isAttack = false;
 				m_DinoState = e_DinoState.Run;
-				m_Agent.speed = mf_RunSpeed;
+				m_Agent.speed = isSlowMotion ? 1f : mf_RunSpeed;
 			} else if (m_Agent.remainingDistance <= mf_DistoAttack) {
 				_relativepos = mg_Player.transform.GetChild (0).transform.position - transform.position;
 				Quaternion rotation = Quaternion.LookRotation (_relativepos);
@@ -212,8 +213,8 @@ public class DinoBehaviourHandler : MonoBehaviour
 			if (m_Agent.remainingDistance > mf_DistoAttack) {
 				isAttack = false;
 				m_DinoState = e_DinoState.Run;
-				m_Agent.speed = mf_RunSpeed;
-			} else if (m_Agent.remainingDistance<=0f &&  !isAttack) {
+				m_Agent.speed = isSlowMotion ? 1f : mf_RunSpeed;
+			} else if (m_Agent.remainingDistance<=mf_DistoAttack &&  !isAttack) {
 				m_Agent.speed = 0f;
 				isAttack = true;
 				m_DinoState = e_DinoState.Attack;
@@ -245,7 +246,7 @@ public class DinoBehaviourHandler : MonoBehaviour
 		// the agent keeps this from firing again.
 		if (m_Agent.remainingDistance > 0.1f) {
 			m_DinoState = e_DinoState.Run;
-			m_Agent.speed = mf_RunSpeed;
+			m_Agent.speed = isSlowMotion ? 1f : mf_RunSpeed;
 		} else {
 			m_DinoState = e_DinoState.Idle;
 			m_Agent.enabled = false;
@@ -262,7 +263,7 @@ public class DinoBehaviourHandler : MonoBehaviour
 		// A new random point is picked only when near the current one, within 5 units, so roaming
 		// keeps moving without re-targeting every frame.
 		if (m_Agent.remainingDistance < 5f) {
-			m_Agent.speed = mf_WalkSpeed;
+			m_Agent.speed = isSlowMotion ? 1f : mf_WalkSpeed;
 			m_DinoState = e_DinoState.Walk;
 
 			randompos = Random.insideUnitSphere * 50f;
@@ -467,10 +468,12 @@ public class DinoBehaviourHandler : MonoBehaviour
 
 	public void Call_SlowMotion(bool _status)
 	{
+		isSlowMotion = _status;
 		if (_status) {				// slomo activated
 			m_Animator.speed = 0.5f;
-			// In slow motion the agent moves at a fixed speed of 1 whatever its state; leaving
-			// slow motion restores walk or run speed, and other states keep the current speed.
+			// In slow motion the agent moves at a fixed speed of 1 whatever its state, and the
+			// behaviour callbacks keep it there; leaving slow motion restores walk or run speed,
+			// and other states keep the current speed.
 			m_Agent.speed = 1f;
 		} 
 		else {						// sloomo deactivated

@@ -470,6 +470,7 @@ public class InGameUIHandler : MonoBehaviour
         mg_BtnSlowMo.GetComponent<Button>().interactable = true;
         im_SlowMotion.gameObject.SetActive(false);
         mg_GetSlowmotion.SetActive(true);
+        Check_SlowMotionStatus();
         GameManager._instance.scr_LevelInfo.Disable_SlowMotion();
     }
 

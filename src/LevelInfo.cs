@@ -310,7 +310,7 @@ public class LevelInfo : MonoBehaviour {
 			else
 			{
 				// In assault mode dinos are alerted only after the player has reached the wave
-				// position; otherwise the flag stays set with nobody alerted.
+				// position; before that the flag is cleared again, so a later alert still counts.
 				if(AssaultMovement._instance.mb_Reached)
 				{
 					Debug.Log(" Make_AllDinoAlert _iWavenum " +_iWavenum);
@@ -318,6 +318,10 @@ public class LevelInfo : MonoBehaviour {
 					{
 						AssaultInfo.m_Waves[_iWavenum].mlist_Dinos[i].Alert();		
 					}
+				}
+				else
+				{
+					mb_DinosAlert = false;
 				}
 			}
 		}

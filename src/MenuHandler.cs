@@ -249,7 +249,8 @@ public class MenuHandler : MonoBehaviour
                 break;
 
             case "Btn_Sound":
-                Sound_Manager._instance.ChangeSoundState();
+                if (Sound_Manager._instance)
+                    Sound_Manager._instance.ChangeSoundState();
                 // ChangeSoundState has already flipped iSoundStatus. The labels are refreshed 0.1
                 // s later from that value.
                 Invoke("checkForSoundButtons", 0.1f);

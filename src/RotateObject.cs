@@ -14,8 +14,8 @@ public class RotateObject : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // RoteationSpeed is in degrees per second. Scaling by deltaTime keeps the spin independent
-        // of frame rate.
-        transform.Rotate(transform.up * RoteationSpeed * Time.deltaTime);
+        // RoteationSpeed is in degrees per second about the object's own up axis, or its Z axis
+        // when mb_ZAxis is set. Scaling by deltaTime keeps the spin independent of frame rate.
+        transform.Rotate((mb_ZAxis ? Vector3.forward : Vector3.up) * RoteationSpeed * Time.deltaTime);
     }
 }

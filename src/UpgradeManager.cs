@@ -620,7 +620,7 @@ public class UpgradeManager : MonoBehaviour
 	/// </summary>
 	void Check_Warn ()
 	{
-		if(StaticVariables.mi_UnlockedLevels == 5)
+		if(StaticVariables.mi_CurrentLevel == 5)
 		{
             char[] charArray = StaticVariables.strUnlockedSnipers.ToCharArray();
 			if (charArray[1] != '1')
@@ -806,10 +806,10 @@ public class UpgradeManager : MonoBehaviour
 		}
 		else
 		{
-			// Only the sniper buy and YouTube buttons are hidden here. The assault ones keep the
-			// state they already had.
 			mg_BtnYoutube_S.SetActive (false);
 			mg_BtnBuy_S.SetActive (false);
+			mg_BtnYoutube_A.SetActive (false);
+			mg_BtnBuy_A.SetActive (false);
 			mg_BtnUnlockAllUpgrades [0].SetActive (false);
 			mg_BtnUnlockAllUpgrades [1].SetActive (false);
 			mg_BtnPlay_S.SetActive (false);

@@ -85,15 +85,15 @@ public class UpgradeTests
     {
         Play.Start();
         StaticVariables.mi_UnlockedLevels = 5;
-        Kit.Upgrade(1, false);
+        Kit.Upgrade(5, false);
         Assert.Equal(("1", "Upgrade you'r Gun, X-Ray Scope recommended"), (Kit.On(Um.mg_WarnPanel), Um.Text_Warnmsg.text));
         StaticVariables.mi_TotalCoins = 2000;
-        Play.Ok(Next, "wait 0.1", Btn("Btn_Buy"));
+        Play.Ok(Btn("Btn_Buy"));
         Assert.False(Um.mg_WarnPanel.activeSelf);
 
         // Gun 3 owned overrides the x-ray warning.
         StaticVariables.strUnlockedSnipers = "10100";
-        Reopen(1);
+        Reopen(5);
         Assert.False(Um.mg_WarnPanel.activeSelf);
 
         Reopen(9, Kit.LS + "UnlockAllLvls");
