@@ -69,6 +69,6 @@ public class GenericShooter_Assault : MonoBehaviour
 
     void Show_BulletCount()
     {
-        InGameUIHandler._instance.Text_BulletCount.text = string.Empty + mi_Bullets;
+        InGameUIHandler._instance.Text_BulletCount.text = mi_Bullets.ToString();
     }
 }

@@ -90,7 +90,7 @@ public class InGameUIHandler : MonoBehaviour
                 mg_Objective.Call_TweenIn();
                 // Levels are 1-based while the objective list is 0-based, so level 1 reads entry
                 // 0. A current level of 0 or less would index out of range here.
-                Text_Objective.text = string.Empty + LevelManager._instance.ms_LvlObjmsgs[StaticVariables.mi_CurrentLevel - 1];
+                Text_Objective.text = LevelManager._instance.ms_LvlObjmsgs[StaticVariables.mi_CurrentLevel - 1];
                 break;
             case GameManager.e_GameState.GamePlay:
                 Debug.Log(" show game play");
@@ -243,7 +243,7 @@ public class InGameUIHandler : MonoBehaviour
 
     public void DisplayName(string _msg)
     {
-        Text_DisplayName.text = string.Empty + _msg;
+        Text_DisplayName.text = _msg;
     }
 
     public void OnBtnClick(string _str)
@@ -427,7 +427,7 @@ public class InGameUIHandler : MonoBehaviour
         // The label rises 50 units over 0.8 s. After 1 s SettoDefault clears it and puts it back
         // at its local origin.
         iTween.MoveAdd(Text_ShotName.gameObject, iTween.Hash("y", 50, "time", 0.8f, "easetype", iTween.EaseType.linear));
-        Text_ShotName.text = string.Empty + _str;
+        Text_ShotName.text = _str;
         Invoke("SettoDefault", 1f);
     }
 
@@ -489,7 +489,7 @@ public class InGameUIHandler : MonoBehaviour
         Check_UnlockInappBtns();
         // A failed level pays a flat 50 coins, added to the saved total at once.
         _iLevelRewards = 50;
-        Text_LFRewards.text = string.Empty + _iLevelRewards;
+        Text_LFRewards.text = _iLevelRewards.ToString();
         StaticVariables.mi_TotalCoins += _iLevelRewards;
         if (AdManager.instance)
         {
@@ -563,25 +563,25 @@ public class InGameUIHandler : MonoBehaviour
     private void SetHeadshot(int _val)
     {
         _iHeadshots = _val;
-        Text_Headshots.text = string.Empty + _iHeadshots;
+        Text_Headshots.text = _iHeadshots.ToString();
     }
 
     private void SetBrainshot(int _val)
     {
         _iBrainshots = _val;
-        Text_Brainshots.text = string.Empty + _iBrainshots;
+        Text_Brainshots.text = _iBrainshots.ToString();
     }
 
     private void SetLungshot(int _val)
     {
         _iLungshots = _val;
-        Text_Lungshots.text = string.Empty + _iLungshots;
+        Text_Lungshots.text = _iLungshots.ToString();
     }
 
     private void SetHeartshot(int _val)
     {
         _iHeartShots = _val;
-        Text_HeartShots.text = string.Empty + _iHeartShots;
+        Text_HeartShots.text = _iHeartShots.ToString();
     }
 
     private void Update_RewardsText()
@@ -593,13 +593,13 @@ public class InGameUIHandler : MonoBehaviour
     private void IncScore(int _val)
     {
         _iLevelRewards = _val;
-        Text_LevelRewards.text = string.Empty + _iLevelRewards;
+        Text_LevelRewards.text = _iLevelRewards.ToString();
     }
 
     private void IncTotalScore(int _val)
     {
         _iTotalRewards = _val;
-        Text_TotalRewards.text = string.Empty + _iTotalRewards;
+        Text_TotalRewards.text = _iTotalRewards.ToString();
     }
 
     /// <summary>

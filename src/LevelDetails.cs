@@ -94,8 +94,8 @@ public class LevelDetails : MonoBehaviour
 		// mg_MissionPanel.
 		iTween.ValueTo(mg_MissionPanel.gameObject, iTween.Hash("from", 0, "to", 1, "Time", 1f, "easetype", iTween.EaseType.linear, "OnUpdate", "SpriteFade", "OnComplete", "OnFadeComplete", "OnCompleteTarget", gameObject, "onupdatetarget", gameObject));
 		Text_LevelNum.text = "Mission " + mi_LevelNum;
-		Text_ReqFireRate.text = string.Empty + mi_FireRate + " %";
-		Text_Rewards.text = string.Empty + mi_Rewards + " %";
+		Text_ReqFireRate.text = mi_FireRate + " %";
+		Text_Rewards.text = mi_Rewards + " %";
 		// Only "Basic", "Medium" and "Hard" change the colour. Any other value keeps the previous
 		// colour.
 		if (ms_Difficulty == "Basic")
@@ -104,7 +104,7 @@ public class LevelDetails : MonoBehaviour
 			Text_Difficulty.color = Color.yellow;
 		else if (ms_Difficulty == "Hard")
 			Text_Difficulty.color = Color.red;
-		Text_Difficulty.text = string.Empty + ms_Difficulty;
+		Text_Difficulty.text = ms_Difficulty;
 	}
 
 	private void SpriteFade(float _val)

@@ -106,29 +106,29 @@ public class TimerHandler : MonoBehaviour
     {
         if (m_TimeFormat == e_TimeFormat.SS)
         {
-            Text_Timer.text = string.Empty + Sec.ToString("00");
+            Text_Timer.text = Sec.ToString("00");
         }
         else if (m_TimeFormat == e_TimeFormat.SS_MS)
         {
-            Text_Timer.text = string.Empty + Sec.ToString("00") + ":" + MilliSec.ToString("0") + "s";
+            Text_Timer.text = Sec.ToString("00") + ":" + MilliSec.ToString("0") + "s";
         }
         else if (m_TimeFormat == e_TimeFormat.MM_SS)
         {
-            Text_Timer.text = string.Empty + min.ToString("00") + ":" + Sec.ToString("00");
+            Text_Timer.text = min.ToString("00") + ":" + Sec.ToString("00");
         }
         else if (m_TimeFormat == e_TimeFormat.MM_SS_MS)
         {
-            Text_Timer.text = string.Empty + min.ToString("00") + ":" + Sec.ToString("00") + ":" + MilliSec.ToString("0") + "s";
+            Text_Timer.text = min.ToString("00") + ":" + Sec.ToString("00") + ":" + MilliSec.ToString("0") + "s";
         }
         else if (m_TimeFormat == e_TimeFormat.Auto)
         {
             if (min <= 0)
             {
-                Text_Timer.text = string.Empty + Sec.ToString("00") + ":" + MilliSec.ToString("0") + "s";
+                Text_Timer.text = Sec.ToString("00") + ":" + MilliSec.ToString("0") + "s";
             }
             else
             {
-                Text_Timer.text = string.Empty + min.ToString("00") + ":" + Sec.ToString("00") + ":" + MilliSec.ToString("0") + "s";
+                Text_Timer.text = min.ToString("00") + ":" + Sec.ToString("00") + ":" + MilliSec.ToString("0") + "s";
             }
         }
     }

@@ -52,6 +52,6 @@ public class TypeWriter_CS : MonoBehaviour
 
     private void PushChar()
     {
-        Text_Show.text = string.Empty + CurrentWord;
+        Text_Show.text = CurrentWord;
     }
 }

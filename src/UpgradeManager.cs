@@ -821,12 +821,12 @@ public class UpgradeManager : MonoBehaviour
 	{
 		if (StaticVariables.mi_Guntype == 1)
 		{
-			Text_SniperGunName.text = string.Empty + ms_SniperGunNames[mi_GunID -1];
+			Text_SniperGunName.text = ms_SniperGunNames[mi_GunID -1];
 
-			Text_SniperAccuracy.text = string.Empty + mf_SniperAccuracy[mi_GunID - 1] + " %";
-			Text_SniperFireRate.text = string.Empty + mf_SniperFireRate[mi_GunID - 1] + " %";
-			Text_SniperReloadTime.text = string.Empty + mf_SniperReloadTime[mi_GunID - 1] + "s";
-			Text_SniperMagazine.text = string.Empty + mf_SniperMagazine[mi_GunID - 1];
+			Text_SniperAccuracy.text = mf_SniperAccuracy[mi_GunID - 1] + " %";
+			Text_SniperFireRate.text = mf_SniperFireRate[mi_GunID - 1] + " %";
+			Text_SniperReloadTime.text = mf_SniperReloadTime[mi_GunID - 1] + "s";
+			Text_SniperMagazine.text = mf_SniperMagazine[mi_GunID - 1].ToString();
 
 			// Accuracy and fire rate are percentages, so 75 gives a fill of 0.75.
 			im_SniperAccuracy.fillAmount = mf_SniperAccuracy[mi_GunID - 1] / 100f;
@@ -838,12 +838,12 @@ public class UpgradeManager : MonoBehaviour
 		}
 		else
 		{
-			Text_AssaultGunName.text = string.Empty + ms_Assault_GunNames[mi_GunID -1];
+			Text_AssaultGunName.text = ms_Assault_GunNames[mi_GunID -1];
 
-			Text_AssaultAccuracy.text = string.Empty + mf_AssaultAccuracy[mi_GunID - 1] + " %";
-			Text_AssaultFireRate.text = string.Empty + mf_AssaultFireRate[mi_GunID - 1] + " %";
-			Text_AssaultReloadTime.text = string.Empty + mf_AssaultReloadTime[mi_GunID - 1] + "s";
-			Text_AssaultMagazine.text = string.Empty + mf_AssaultMagazine[mi_GunID - 1];
+			Text_AssaultAccuracy.text = mf_AssaultAccuracy[mi_GunID - 1] + " %";
+			Text_AssaultFireRate.text = mf_AssaultFireRate[mi_GunID - 1] + " %";
+			Text_AssaultReloadTime.text = mf_AssaultReloadTime[mi_GunID - 1] + "s";
+			Text_AssaultMagazine.text = mf_AssaultMagazine[mi_GunID - 1].ToString();
 
 			im_AssaultAccuracy.fillAmount = mf_AssaultAccuracy[mi_GunID - 1] / 100f;
 			im_AssaultFireRate.fillAmount = mf_AssaultFireRate[mi_GunID - 1] / 100f;
@@ -870,7 +870,7 @@ public class UpgradeManager : MonoBehaviour
             {
                 mg_BtnYoutube_S.SetActive(false);
                 mg_BtnBuy_S.SetActive(true);
-                Text_SniperCost.text = string.Empty + mi_SniperCost[mi_GunID - 1];
+                Text_SniperCost.text = mi_SniperCost[mi_GunID - 1].ToString();
             }
 		}
 		else
@@ -885,7 +885,7 @@ public class UpgradeManager : MonoBehaviour
             {
                 mg_BtnYoutube_A.SetActive(false);
                 mg_BtnBuy_A.SetActive(true);
-                Text_AssaultCost.text = string.Empty + mi_AssaultCost[mi_GunID - 1];
+                Text_AssaultCost.text = mi_AssaultCost[mi_GunID - 1].ToString();
             }
 		}
 	}
