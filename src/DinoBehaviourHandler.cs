@@ -110,7 +110,7 @@ public class DinoBehaviourHandler : MonoBehaviour
 
 	public void Alert(){
 		mb_CanMove = true;
-		Yval = transform.position.y;;
+		Yval = transform.position.y;
 	}
 
 	void Update()
@@ -405,7 +405,7 @@ public class DinoBehaviourHandler : MonoBehaviour
 	public void Activate_BloodProjector(RaycastHit hit)
 	{
 		_bloodEffect = Object.Instantiate (BloodPart, hit.point, Quaternion.FromToRotation (Vector3.up,hit.normal));
-		_bloodProjector = Object.Instantiate (obj_HitBloodProjector, hit.point, Quaternion.identity) as GameObject;
+		_bloodProjector = Object.Instantiate (obj_HitBloodProjector, hit.point, Quaternion.identity);
 		_bloodProjector.transform.position = _bloodEffect.transform.position + transform.right * 7f;
 
 		_bloodProjector.transform.parent = hit.transform;

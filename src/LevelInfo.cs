@@ -122,7 +122,7 @@ public class LevelInfo : MonoBehaviour {
 				SniperInfo.mlist_Dinos [i].mb_CanMove = false;
 			
 			}
-			StartCoroutine ((Call_SniperWaveBase (2)));
+			StartCoroutine (Call_SniperWaveBase (2));
 		
 		}
 			

@@ -101,7 +101,7 @@ public class LevelSelectionHandler : MonoBehaviour {
 		if (StaticVariables.mi_UnlockedLevels > 2) {
 			// Scrolls toward the newest unlocked level, e.g. 10 of 20 unlocked gives 0.5 - 0.08 =
 			// 0.42.
-			_horzBar.value = ((float)StaticVariables.mi_UnlockedLevels / (float)StaticVariables.mi_TotalLevels)-0.08f;
+			_horzBar.value = ((float)StaticVariables.mi_UnlockedLevels / StaticVariables.mi_TotalLevels)-0.08f;
 
 		}
 	}

@@ -22,7 +22,7 @@ public class PageAnimHandler : MonoBehaviour
     {
         // Collected once in Awake with includeInactive false. Children inactive at that moment are
         // never animated.
-        Tween_Objs = (gameObject.GetComponentsInChildren<TweenHandler>(false));
+        Tween_Objs = gameObject.GetComponentsInChildren<TweenHandler>(false);
     }
 
 

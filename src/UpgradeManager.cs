@@ -174,9 +174,6 @@ public class UpgradeManager : MonoBehaviour
                     mi_GunID = 2;
                 }
             }
-            else
-            { 
-            }
             if (!MenuHandler._instance.IsShowWatchToUnlockPage)
             {
                 StartCoroutine(Enable_UIObj(0));
@@ -192,9 +189,6 @@ public class UpgradeManager : MonoBehaviour
             if (!MenuHandler._instance.IsShowWatchToUnlockPage)
             { 
 			    mi_GunID = StaticVariables.mi_Selected_Assault;
-            }
-            else
-            {
             }
             if (!MenuHandler._instance.IsShowWatchToUnlockPage)
             {
