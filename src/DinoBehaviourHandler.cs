@@ -390,8 +390,8 @@ public class DinoBehaviourHandler : MonoBehaviour
 
 	void Disable_Colliders()
 	{
-		foreach (Collider mc_Colliders in m_Colliders) {
-			mc_Colliders.enabled = false;
+		foreach (Collider mc_Collider in m_Colliders) {
+			mc_Collider.enabled = false;
 		}
 	}
 

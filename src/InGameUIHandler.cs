@@ -217,14 +217,14 @@ public class InGameUIHandler : MonoBehaviour
     /// </summary>
     private bool NeedJoyStick()
     {
-        bool actionRet;
+        bool needJoystick;
         if (LevelManager._instance.mg_Levels[StaticVariables.mi_CurrentLevel - 1].GetComponent<LevelInfo>().isJeepEnable)
         {
-            actionRet = false;
+            needJoystick = false;
         }
         else if (!LevelManager._instance.mg_Levels[StaticVariables.mi_CurrentLevel - 1].GetComponent<LevelInfo>().needPlayerControl)
         {
-            actionRet = false;
+            needJoystick = false;
             Debug.Log("no need playerControl not jeep level");
             if (FindObjectOfType<CameraControllesAssaults>())
             {
@@ -235,10 +235,10 @@ public class InGameUIHandler : MonoBehaviour
         }
         else
         {
-            actionRet = true;
+            needJoystick = true;
         }
 
-        return actionRet;
+        return needJoystick;
     }
 
     public void DisplayName(string _msg)

@@ -58,7 +58,7 @@ public class LevelInfo : MonoBehaviour {
 	}
 
 
-	int _itemp = 0;
+	int _iTotalTargets = 0;
 
 	public int _iWavenum=0;
 	int _iKilledCount = 0;
@@ -106,10 +106,10 @@ public class LevelInfo : MonoBehaviour {
 			// The displayed total sums dino children over every wave, e.g. waves of 3, 4 and 5
 			// show 12, while only the current wave is set up.
 			for (int i = 0; i < AssaultInfo.m_Waves.Length; i++) {
-				_itemp += AssaultInfo.m_Waves [i].mg_DinoObj.transform.childCount;
+				_iTotalTargets += AssaultInfo.m_Waves [i].mg_DinoObj.transform.childCount;
 			}
 
-			InGameUIHandler._instance.Text_TtlTargets.text = _itemp + "";
+			InGameUIHandler._instance.Text_TtlTargets.text = _iTotalTargets + "";
 		}
 
 		StaticVariables._iSlowMotionCount = 1;

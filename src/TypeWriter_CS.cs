@@ -37,13 +37,13 @@ public class TypeWriter_CS : MonoBehaviour
         // Waits one delay before the first character appears, then one more after each character.
         yield return new WaitForSeconds(LetterToLetterDelay);
 
-        foreach (char Textt in Word.ToCharArray())
+        foreach (char ch in Word.ToCharArray())
         {
             // Ends this run as soon as Word no longer matches the text it was started with.
             if (Word != TextToType)
                 yield break;
 
-            CurrentWord = CurrentWord + Textt;
+            CurrentWord = CurrentWord + ch;
             PushChar();
             yield return new WaitForSeconds(LetterToLetterDelay);
         }

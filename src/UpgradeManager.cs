@@ -220,12 +220,12 @@ public class UpgradeManager : MonoBehaviour
     void SelectGunType_ID()
     {
         Debug.Log("SelectGunType_ID");
-        int iSniperO = 0, iAssaultO = 0;
+        int iSnipersOwned = 0, iAssaultsOwned = 0;
         foreach (char ch in StaticVariables.strUnlockedSnipers.ToCharArray())
         {
             if (ch == '1')
             {
-				iSniperO += 1;
+				iSnipersOwned += 1;
             }
         }
 
@@ -233,13 +233,13 @@ public class UpgradeManager : MonoBehaviour
         {
             if (ch == '1')
             {
-				iAssaultO += 1;
+				iAssaultsOwned += 1;
             }
         }
 
 		// The type with fewer '1' characters wins, and a tie goes to assault (2). Example: snipers
 		// "1100" and assaults "1000" give 2 against 1, so assault is shown.
-		if (iSniperO < iAssaultO)
+		if (iSnipersOwned < iAssaultsOwned)
 		{
 			StaticVariables.mi_Guntype = 1;
 		}
