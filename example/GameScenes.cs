@@ -174,8 +174,8 @@ public static class GameScenes
         gm.clr_ForestFog = new Color(0.55f, 0.65f, 0.55f);
         gm.clr_DesertFog = new Color(0.85f, 0.75f, 0.55f);
         gm.clr_RainFog = new Color(0.4f, 0.4f, 0.45f);
-        gm.newSkyBoxMats = new Material[20];
-        gm.fogColors = new Color[20];
+        gm.newSkyBoxMats = new Material[StaticVariables.mi_TotalLevels];
+        gm.fogColors = new Color[StaticVariables.mi_TotalLevels];
         if (scene == "Snow_19")
         {
             // The scene's own lighting settings, which GameManager leaves as they are outside "Forest_19".
@@ -187,13 +187,13 @@ public static class GameScenes
         var matXRay = Build.Material("Dino_Transparent");
 
         // ---- the 20 levels, one loop: each level object holds its LevelInfo, dinos and waves ----
-        lm.mg_Levels = new GameObject[20];
-        lm.mi_LevelTimes = new int[20];
-        lm.ms_LvlObjmsgs = new string[20];
+        lm.mg_Levels = new GameObject[StaticVariables.mi_TotalLevels];
+        lm.mi_LevelTimes = new int[StaticVariables.mi_TotalLevels];
+        lm.ms_LvlObjmsgs = new string[StaticVariables.mi_TotalLevels];
         var levels = Build.Obj("Levels", root);
         var starts = Build.Obj("LevelPos", root);
         var objectives = Build.Obj("Objectives", gm.gameObject);
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < StaticVariables.mi_TotalLevels; i++)
         {
             int lv = i + 1;
             char k = Kinds[i];

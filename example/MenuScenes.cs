@@ -141,7 +141,7 @@ public static class MenuScenes
         Text[] texts = new[] { "Mission", "FireRate", "Difficulty", "Rewards" }.Select(n => Txt(n, panel, "")).ToArray();
         Sprite locked = Build.Sprite("Level_Locked"), unlocked = Build.Sprite("Level_Unlocked");
         var animators = new List<Animator>();
-        for (int i = 1; i <= 20; i++)
+        for (int i = 1; i <= StaticVariables.mi_TotalLevels; i++)
         {
             GameObject b = Btn("Level_" + i, content);
             Img("Bg", b);

@@ -121,7 +121,7 @@ public class MenuTests
         StaticVariables.mi_UnlockedLevels = 10;
         Play.Ok(M("Btn_Play"), "wait 0.5");
         var ls = LevelSelectionHandler._instance;
-        for (int i = 0; i < 20; i++)
+        for (int i = 0; i < StaticVariables.mi_TotalLevels; i++)
         {
             Assert.Equal("LEVEL " + (i + 1), ls.mlist_LevelNum[i].text);
             Assert.Equal(i >= 10, ls.mlist_Locks[i].enabled);
@@ -165,7 +165,7 @@ public class MenuTests
         var ls = LevelSelectionHandler._instance;
         LevelDetails Tile(int n) => ls.mlist_Levels[n - 1].GetComponentInChildren<LevelDetails>();
         Text Panel(int i) => Tile(1).mg_MissionPanel.transform.GetChild(i).GetComponent<Text>();
-        for (int n = 1; n <= 20; n++)
+        for (int n = 1; n <= StaticVariables.mi_TotalLevels; n++)
         {
             Assert.Equal(n <= 4 ? "Level_Unlocked" : "Level_Locked", ls.mlist_Levels[n - 1].GetComponent<Image>().sprite.name);
             Assert.Equal(n == 4, Tile(n).GetComponent<Animator>().enabled);

@@ -188,7 +188,7 @@ public class UpgradeTests
         Play.Ok("call UpgradeManager UnlockAllUpgrades");
         Assert.Equal(("11111", "11111"), (StaticVariables.strUnlockedSnipers, StaticVariables.strUnlockedAssaults));
         Assert.Equal("0011", Kit.On(Um.mg_BtnUnlockAllUpgrades[1], Um.mg_BtnStoreUnlockUp, Um.mg_BtnUnlockAll, Um.mg_BtnStoreUnlockLvl));
-        StaticVariables.mi_UnlockedLevels = 20;
+        StaticVariables.mi_UnlockedLevels = StaticVariables.mi_TotalLevels;
         Play.Ok("call UpgradeManager UnlockAllUpgrades");
         Assert.Equal("00", Kit.On(Um.mg_BtnUnlockAll, Um.mg_BtnStoreUnlockLvl));
     }
