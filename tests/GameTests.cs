@@ -39,7 +39,7 @@ public class GameTests
     static string Btn(string b) { return "call InGameUIHandler OnBtnClick " + b; }
     static int Count(string s, string part) { return (s.Length - s.Replace(part, "").Length) / part.Length; }
 
-    // ---- jobs ----
+    // ---- flows ----
 
     [Fact]
     public void Objective_ShowsLevelTextTypedLetterByLetter()

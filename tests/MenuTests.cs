@@ -1,4 +1,4 @@
-// Menu jobs: start pages by the flags, pages, sound, free cash, level selection, tiles, GotoUpgrade.
+// Menu tests: start pages by the flags, pages, sound, free cash, level selection, tiles, GotoUpgrade.
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;

@@ -1,4 +1,4 @@
-// Upgrade jobs: gun and stats, paging, buying, YouTube, warnings, play, the watch-video page, unlock all, store.
+// Upgrade tests: gun and stats, paging, buying, YouTube, warnings, play, the watch-video page, unlock all, store.
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
